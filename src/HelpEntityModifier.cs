@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Attaches no behaviour.
+/// </summary>
+public class HelpEntityModifier : MonoBehaviour {
+
+}
