@@ -799,7 +799,11 @@ public class GameManager : MonoBehaviour, INonSkippableVideoAdListener, IInterst
 
 	public void ShowLastDialog()
 	{
-    }
+		AudioManager.Instance.PlayTapSound ();
+		blackHoverCanvasGroup.blocksRaycasts = true;
+		lastLevelDialog.transform.DOLocalMoveY(100f, 0.5f);
+		blackHoverCanvasGroup.DOFade(0.7f, 0.5f);
+	}
 
 	public void HideLastDialog()
 	{

@@ -22,7 +22,7 @@ public class PrivacySync : MonoBehaviour
     private readonly string PREFERENCES_KEY = "PrivacyPolicy.LocalVersionDate";
 
     private readonly DateTime INTEGRATED_PRIVACY_DATE = new DateTime(year: 2018, month: 5, day: 25);
-    private readonly string URL = "https://privacy.example/";
+    [SerializeField] private string URL = "https://privacy.example/";
     private readonly string VERSION_PATTERN = @"<p>Last updated: (.+)</p>";
     /// <summary>
     /// Starts as an empty delegate so it can be invoked before any handler is added.

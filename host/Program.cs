@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// The start: plays Unity's part for the game's scripts. It builds the main scene, runs the frame
+/// loop at 30 frames a second and carries out the commands typed on standard input, one a line.
+/// </summary>
+public static class Program
+{
+    const string Usage = "commands: click <object> | drag <object> <x> <y> | call <object> <method> [argument] | tilt <x> <y> | key <name> | wait <seconds> | show | quit";
+
+    public static void Main()
+    {
+        EngineHost.Output = Console.WriteLine;
+        PlayerPrefs.FilePath = Environment.GetEnvironmentVariable("GAME_PREFS") ?? Path.Combine(Environment.CurrentDirectory, "game.prefs");
+        MainScene.Build(Environment.GetEnvironmentVariable("PRIVACY_URL"));
+        Console.WriteLine(Usage);
+
+        var lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) lines.Add(line);
+            lines.Add("quit");
+        }) { IsBackground = true }.Start();
+
+        while (!EngineHost.QuitRequested)
+        {
+            if (lines.TryTake(out var line)) Execute(line);
+            else Frame();
+        }
+    }
+
+    static void Frame()
+    {
+        EngineHost.Step();
+        Thread.Sleep((int)(EngineHost.FrameTime * 1000));
+    }
+
+    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    static void Execute(string line)
+    {
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        var target = words.Length > 1 ? EngineHost.Find(words[1]) : null;
+        switch (words[0])
+        {
+            case "click" when target != null:
+                Pointer.Click(target);
+                break;
+            case "drag" when target != null && words.Length == 4:
+                Pointer.Drag(target, new Vector3(Number(words[2]), Number(words[3]), 0));
+                break;
+            case "call" when target != null && words.Length >= 3:
+                object argument = words.Length > 3 ? (int.TryParse(words[3], out var i) ? i : words[3]) : null;
+                target.SendMessage(words[2], argument);
+                break;
+            case "tilt" when words.Length == 3:
+                Input.acceleration = new Vector3(Number(words[1]), Number(words[2]), 0);
+                break;
+            case "key" when words.Length == 2 && Enum.TryParse<KeyCode>(words[1], true, out var key):
+                Input.SetKey(key, true);
+                Frame();
+                Input.SetKey(key, false);
+                break;
+            case "wait" when words.Length == 2:
+                for (float t = 0; t < Number(words[1]); t += EngineHost.FrameTime) Frame();
+                break;
+            case "show":
+                foreach (var name in MainScene.Dialogs)
+                    if (EngineHost.Find(name) is GameObject d && d.activeInHierarchy && d.transform.localPosition.y < 800) Console.WriteLine("dialog: " + name);
+                foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text != ""))
+                    Console.WriteLine($"text: {text.name} = {text.text}");
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine(target == null && words.Length > 1 ? "no object named " + words[1] : Usage);
+                break;
+        }
+    }
+}
+
+/// <summary>
+/// A player's pointer: sends the event system's pointer events to an object, as a tap or a drag on
+/// the screen would.
+/// </summary>
+public static class Pointer
+{
+    static PointerEventData At(GameObject target, Vector3 world) => new PointerEventData(null)
+    {
+        position = Camera.main.WorldToScreenPoint(world),
+        pointerCurrentRaycast = new RaycastResult { gameObject = target, worldPosition = world },
+        pointerPress = target,
+    };
+
+    public static void Click(GameObject target)
+    {
+        var data = At(target, target.transform.position);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
+    }
+
+    // Drags from the object's place to a world point in ten frames' steps.
+    public static void Drag(GameObject target, Vector3 to)
+    {
+        var from = target.transform.position;
+        ExecuteEvents.Execute(target, At(target, from), ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(target, At(target, from), ExecuteEvents.beginDragHandler);
+        for (int i = 1; i <= 10; i++)
+        {
+            ExecuteEvents.Execute(target, At(target, Vector3.Lerp(from, to, i / 10f)), ExecuteEvents.dragHandler);
+            EngineHost.Step();
+        }
+        ExecuteEvents.Execute(target, At(target, to), ExecuteEvents.endDragHandler);
+        ExecuteEvents.Execute(target, At(target, to), ExecuteEvents.pointerUpHandler);
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the start does, from the host's scene builder, and plays it frame by frame.
+/// </summary>
+public static class Play
+{
+    public static readonly List<string> Said = new List<string>();
+
+    // A new game on a new machine; agreed skips the privacy dialog of the first start.
+    public static GameManager Start(bool agreed = true, string prefsFile = null)
+    {
+        EngineHost.Rethrow = true;
+        EngineHost.Output = Said.Add;
+        Said.Clear();
+        PlayerPrefs.FilePath = prefsFile;
+        if (prefsFile == null) PlayerPrefs.DeleteAll();
+        if (agreed) PlayerPrefs.SetInt("PrivacyPolicy.UserAgree", 1);
+        MainScene.Build("http://127.0.0.1:9/");
+        Frames(0.2f);
+        return GameManager.Instance;
+    }
+
+    public static void Frames(float seconds) => EngineHost.Run(seconds);
+
+    public static bool Heard(string line) => Said.Contains(line);
+
+    public static GameObject Find(string name) => EngineHost.Find(name);
+
+    public static void Tap(string name) => Pointer.Click(Find(name));
+
+    public static int State(int id) => PlayerPrefs.GetInt(string.Format("LEVEL{0:D3}_STATE", id));
+
+    // Builds a level's prefab (a root with LevelController and two doors, then the level's own
+    // parts), registers it as level id's prefab and loads it through GameManager.LoadLevel.
+    public static LevelController Level(int id, Action<GameObject> parts)
+    {
+        var prefab = EngineHost.Build(() =>
+        {
+            var root = new GameObject("Level");
+            var level = root.AddComponent<LevelController>();
+            level.doorLeft = Part(root, "DoorLeft").transform;
+            level.doorRight = Part(root, "DoorRight").transform;
+            parts(root);
+        })[0];
+        Resources.Register(MainScene.LevelPath(id), prefab);
+        LevelsManager.Instance.levelsPrefabs[id] = MainScene.LevelPath(id);
+        GameManager.Instance.LoadLevel(id);
+        Frames(1.5f);
+        return GameManager.Instance.GetCurrentLevel();
+    }
+
+    // A child object of a level being built, optionally with a component.
+    public static GameObject Part(GameObject parent, string name, float x = 0, float y = 0)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = new Vector3(x, y, 0);
+        return go;
+    }
+
+    public static T Part<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Component => Part(parent, name, x, y).AddComponent<T>();
+}
