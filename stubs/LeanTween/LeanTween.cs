@@ -13,7 +13,7 @@ public class LTDescr
     internal LTDescr(Tweener tween) { this.tween = tween; tween.ease = Ease.Linear; }
 
     public LTDescr setDelay(float delay) { tween.SetDelay(delay); return this; }
-    public LTDescr setOnComplete(Action onComplete) { tween.OnComplete(() => onComplete()); return this; }
+    public LTDescr setOnComplete(Action onComplete) { tween.OnComplete(onComplete == null ? null : new TweenCallback(onComplete)); return this; }
 
     public LTDescr setEase(LeanTweenType type)
     {

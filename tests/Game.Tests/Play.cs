@@ -35,6 +35,16 @@ public static class Play
 
     public static void Tap(string name) => Pointer.Click(Find(name));
 
+    public static void Tap(GameObject go) => Pointer.Click(go);
+
+    public static void Drag(GameObject go, Vector3 to) => Pointer.Drag(go, to);
+
+    // Taps an inventory cell: selects, deselects or combines its item.
+    public static void Select(int cell) => Pointer.Click(Find("Cell" + cell));
+
+    // A part of the level being played, by its path under the level's root.
+    public static GameObject In(string path) => GameManager.Instance.GetCurrentLevel().transform.Find(path).gameObject;
+
     public static int State(int id) => PlayerPrefs.GetInt(string.Format("LEVEL{0:D3}_STATE", id));
 
     // Builds a level's prefab (a root with LevelController and two doors, then the level's own
@@ -66,4 +76,13 @@ public static class Play
     }
 
     public static T Part<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Component => Part(parent, name, x, y).AddComponent<T>();
+
+    // An item of a level being built: a blank sprite with a collider, taken into the inventory on a tap.
+    public static T Item<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Entity
+    {
+        var go = Part(parent, name, x, y);
+        go.AddComponent<SpriteRenderer>().sprite = new Sprite(name);
+        go.AddComponent<BoxCollider2D>();
+        return go.AddComponent<T>();
+    }
 }
