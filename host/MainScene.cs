@@ -19,8 +19,6 @@ public static class MainScene
     public static void Build(string privacyUrl = null)
     {
         EngineHost.Clear();
-        Screen.width = 480;
-        Screen.height = 800;
         Resources.Register("Sounds/PickItem", new AudioClip("PickItem"));
         Resources.Register("PushEffect", EngineHost.Build(() =>
         {

@@ -19,6 +19,8 @@ public static class Program
     public static void Main()
     {
         EngineHost.Output = Console.WriteLine;
+        Screen.width = 480;
+        Screen.height = 800;
         PlayerPrefs.FilePath = Environment.GetEnvironmentVariable("GAME_PREFS") ?? Path.Combine(Environment.CurrentDirectory, "game.prefs");
         MainScene.Build(Environment.GetEnvironmentVariable("PRIVACY_URL"));
         Console.WriteLine(Usage);

@@ -74,6 +74,37 @@ public class MainMenuController : MonoBehaviour
         currentDialog = DIALOG_LEVELS;
     }
 
+    public void ShowAchievementsSubmenu()
+    {
+        AudioManager.Instance.PlayTapSound();
+        achievementsGroup.alpha = 0;
+        achievementsGroup.gameObject.SetActive(true);
+        achievementsGroup.DOFade(1, 0.5f);
+        foreach (var achievement in achievementsGroup.GetComponentsInChildren<AchievementController>())
+        {
+            achievement.Sync();
+        }
+        buttonBack.interactable = false;
+        switch (currentDialog)
+        {
+            case DIALOG_MAIN:
+                mainGroup.DOFade(0, 0.2f).OnComplete(() =>
+                {
+                    mainGroup.gameObject.SetActive(false);
+                    buttonBack.interactable = true;
+                });
+                break;
+            case DIALOG_LEVELS:
+                levelsGroup.DOFade(0, 0.2f).OnComplete(() =>
+                {
+                    levelsGroup.gameObject.SetActive(false);
+                    buttonBack.interactable = true;
+                });
+                break;
+        }
+        currentDialog = DIALOG_ACHIEVEMENTS;
+    }
+
     public void ShowMainSubmenu()
     {
         AudioManager.Instance.PlayTapSound();

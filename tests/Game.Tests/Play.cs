@@ -14,7 +14,7 @@ public static class Play
     public static readonly List<string> Said = new List<string>();
 
     // A new game on a new machine; agreed skips the privacy dialog of the first start.
-    public static GameManager Start(bool agreed = true, string prefsFile = null)
+    public static GameManager Start(bool agreed = true, string prefsFile = null, string privacyUrl = "http://127.0.0.1:9/")
     {
         EngineHost.Rethrow = true;
         EngineHost.Output = Said.Add;
@@ -22,7 +22,7 @@ public static class Play
         PlayerPrefs.FilePath = prefsFile;
         if (prefsFile == null) PlayerPrefs.DeleteAll();
         if (agreed) PlayerPrefs.SetInt("PrivacyPolicy.UserAgree", 1);
-        MainScene.Build("http://127.0.0.1:9/");
+        MainScene.Build(privacyUrl);
         Frames(0.2f);
         return GameManager.Instance;
     }
@@ -51,6 +51,14 @@ public static class Play
     // parts), registers it as level id's prefab and loads it through GameManager.LoadLevel.
     public static LevelController Level(int id, Action<GameObject> parts)
     {
+        Prefab(id, parts);
+        GameManager.Instance.LoadLevel(id);
+        Frames(1.5f);
+        return GameManager.Instance.GetCurrentLevel();
+    }
+
+    public static void Prefab(int id, Action<GameObject> parts)
+    {
         var prefab = EngineHost.Build(() =>
         {
             var root = new GameObject("Level");
@@ -61,10 +69,9 @@ public static class Play
         })[0];
         Resources.Register(MainScene.LevelPath(id), prefab);
         LevelsManager.Instance.levelsPrefabs[id] = MainScene.LevelPath(id);
-        GameManager.Instance.LoadLevel(id);
-        Frames(1.5f);
-        return GameManager.Instance.GetCurrentLevel();
     }
+
+    public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
     // A child object of a level being built, optionally with a component.
     public static GameObject Part(GameObject parent, string name, float x = 0, float y = 0)
