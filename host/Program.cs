@@ -46,6 +46,13 @@ public static class Program
         Thread.Sleep((int)(EngineHost.FrameTime * 1000));
     }
 
+    static bool OnScreen(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            if (MainScene.Dialogs.Contains(t.name) && t.localPosition.y >= 800) return false;
+        return true;
+    }
+
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
     static void Execute(string line)
@@ -79,7 +86,7 @@ public static class Program
             case "show":
                 foreach (var name in MainScene.Dialogs)
                     if (EngineHost.Find(name) is GameObject d && d.activeInHierarchy && d.transform.localPosition.y < 800) Console.WriteLine("dialog: " + name);
-                foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text != ""))
+                foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text != "" && OnScreen(t.transform)))
                     Console.WriteLine($"text: {text.name} = {text.text}");
                 break;
             case "quit":
