@@ -59,9 +59,7 @@ public class Level061Controller : MonoBehaviour
 
     public void CheckPuzzle()
     {
-        // Stops before the cell whose nextCell is null, so the last cell of the chain is never
-        // validated.
-        for (Level061Cell currentCell = firstCell; currentCell.nextCell != null; currentCell = currentCell.nextCell)
+        for (Level061Cell currentCell = firstCell; currentCell != null; currentCell = currentCell.nextCell)
         {
             if (!currentCell.Valid())
             {
