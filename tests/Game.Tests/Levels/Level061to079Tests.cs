@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -13,7 +12,8 @@ public class Level061to079Tests
         Assert.Equal(1, Play.State(id + 1));
     }
 
-    static T Sprite<T>(GameObject root, string name, bool collider = false) where T : Component
+    // A part drawn with a sprite renderer, optionally tappable, carrying component T.
+    static T Drawn<T>(GameObject root, string name, bool collider = false) where T : Component
     {
         var go = Play.Part(root, name);
         go.AddComponent<SpriteRenderer>();
@@ -37,11 +37,10 @@ public class Level061to079Tests
     }
 
     // The shared keypad of the main scene, set to send a message to a component on a valid code.
-    static LevelKeyboardController Keypad(GameObject go, string code, Component to, string message)
+    static void Keypad(GameObject go, string code, Component to, string message)
     {
         var keypad = go.AddComponent<LevelKeyboardController>();
         (keypad.validPassword, keypad.onValidPasswordEnteredComponent, keypad.onValidPasswordEntered) = (code, to, message);
-        return keypad;
     }
 
     static void Type(string code)
@@ -58,13 +57,13 @@ public class Level061to079Tests
             var game = Play.Part<Level061Controller>(root, "Game");
             game.controller = root.GetComponent<LevelController>();
             game.boxClosed = Play.Part(root, "BoxClosed");
-            game.boxOpened = Sprite<BoxCollider2D>(root, "BoxOpened", true).gameObject;
+            game.boxOpened = Drawn<BoxCollider2D>(root, "BoxOpened", true).gameObject;
             game.boxOpened.SetActive(false);
             game.miniGameFieldTransform = Play.Part(root, "Field").transform;
             Level061Cell last = null;
             foreach (var (value, required) in new[] { (V.POSITIVE, V.NONE), (V.NONE, V.NONE), (V.NONE, V.POSITIVE) })
             {
-                var cell = Sprite<Level061Cell>(game.miniGameFieldTransform.gameObject, "Cell" + game.miniGameFieldTransform.childCount, true);
+                var cell = Drawn<Level061Cell>(game.miniGameFieldTransform.gameObject, "Cell" + game.miniGameFieldTransform.childCount, true);
                 (cell.controller, cell.currentValue, cell.requiredValue, cell.previousCell) = (game, value, required, last);
                 if (last != null) last.nextCell = cell; else game.firstCell = cell;
                 last = cell;
@@ -87,7 +86,7 @@ public class Level061to079Tests
         {
             var c = Play.Part<Level062Controller>(root, "Hole");
             c.controller = root.GetComponent<LevelController>();
-            (c.floorPart00, c.floorPart01, c.floorPart02, c.floorPart03) = (root.transform, root.transform, root.transform, root.transform);
+            (c.floorPart00, c.floorPart01, c.floorPart02, c.floorPart03) = (Play.Part(root, "Floor0").transform, Play.Part(root, "Floor1").transform, Play.Part(root, "Floor2").transform, Play.Part(root, "Floor3").transform);
             (c.hammerEntity, c.clothEntity, c.paintEntity) = (Play.Item<Entity>(root, "Hammer"), Play.Item<Entity>(root, "Cloth"), Play.Item<Entity>(root, "Paint"));
             c.botAnimator = Play.Part<Animator>(root, "Bot");
             (c.paint, c.cloth) = (Play.Part<SpriteRenderer>(root, "Spray"), Play.Part<SpriteRenderer>(root, "ClothOnHole"));
@@ -108,9 +107,9 @@ public class Level061to079Tests
         Play.Level(62, root =>
         {
             var c = Play.Part<Level063Controller>(root, "Box");
-            (c.boxClosed, c.boxOpened) = (Play.Part(root, "BoxClosed"), Sprite<BoxCollider2D>(root, "BoxOpened", true).gameObject);
+            (c.boxClosed, c.boxOpened) = (Play.Part(root, "BoxClosed"), Drawn<BoxCollider2D>(root, "BoxOpened", true).gameObject);
             c.handler = Play.Part(root, "Handler").transform;
-            (c.display00, c.display01, c.display02, c.display03) = (Sprite<SpriteRenderer>(root, "D0"), Sprite<SpriteRenderer>(root, "D1"), Sprite<SpriteRenderer>(root, "D2"), Sprite<SpriteRenderer>(root, "D3"));
+            (c.display00, c.display01, c.display02, c.display03) = (Drawn<SpriteRenderer>(root, "D0"), Drawn<SpriteRenderer>(root, "D1"), Drawn<SpriteRenderer>(root, "D2"), Drawn<SpriteRenderer>(root, "D3"));
             Keypad(Play.Part(root, "Door"), "2413", root.GetComponent<LevelController>(), "OpenRoom");
         });
         Play.In("Box").SendMessage("OpenBox");
@@ -134,8 +133,8 @@ public class Level061to079Tests
             c.controller = root.GetComponent<LevelController>();
             c.miniGame = Play.Part(root, "MiniGame").transform;
             c.buttonCollider = Play.Part<BoxCollider2D>(root, "Button");
-            c.greenLights = new[] { Sprite<SpriteRenderer>(root, "G0"), Sprite<SpriteRenderer>(root, "G1"), Sprite<SpriteRenderer>(root, "G2") };
-            c.redLights = new[] { Sprite<SpriteRenderer>(root, "R0") };
+            c.greenLights = new[] { Drawn<SpriteRenderer>(root, "G0"), Drawn<SpriteRenderer>(root, "G1"), Drawn<SpriteRenderer>(root, "G2") };
+            c.redLights = new[] { Drawn<SpriteRenderer>(root, "R0") };
         });
         var panel = Play.In("Panel");
         panel.SendMessage("ShowMiniGame");
@@ -171,7 +170,7 @@ public class Level061to079Tests
             (c.cells[0].type, c.cells[2].type, c.cells[9].type, c.cells[16].type) = (Level066Controller.ObjectType.BOT, Level066Controller.ObjectType.LOCK0, Level066Controller.ObjectType.LOCK1, Level066Controller.ObjectType.LOCK2);
             (c.botTransform, c.lock0Transform, c.lock1Transform, c.lock2Transform) = (Play.Part(root, "B").transform, Play.Part(root, "L0").transform, Play.Part(root, "L1").transform, Play.Part(root, "L2").transform);
             (c.lock0SpriteRenderer, c.lock1SpriteRenderer, c.lock2SpriteRenderer) = (c.lock0Transform.gameObject.AddComponent<SpriteRenderer>(), c.lock1Transform.gameObject.AddComponent<SpriteRenderer>(), c.lock2Transform.gameObject.AddComponent<SpriteRenderer>());
-            (c.botActiveSpriteRenderer, c.botInactiveSpriteRenderer) = (Sprite<SpriteRenderer>(root, "BotOn"), Sprite<SpriteRenderer>(root, "BotOff"));
+            (c.botActiveSpriteRenderer, c.botInactiveSpriteRenderer) = (Drawn<SpriteRenderer>(root, "BotOn"), Drawn<SpriteRenderer>(root, "BotOff"));
         });
         foreach (var command in new[] { "Right", "Up", "Up", "Activate" }) Play.In("Bot").SendMessage("EnterCommand" + command);
         Play.Frames(4f);
@@ -210,7 +209,7 @@ public class Level061to079Tests
             c.items = new GameObject[4];
             for (int i = 0; i < 4; i++)
             {
-                var item = Sprite<Level068Draggable>(root, "Item" + i, true);
+                var item = Drawn<Level068Draggable>(root, "Item" + i, true);
                 item.gameObject.AddComponent<Rigidbody2D>();
                 item.joint = item.gameObject.AddComponent<DistanceJoint2D>();
                 c.items[i] = item.gameObject;
@@ -218,7 +217,7 @@ public class Level061to079Tests
             c.key = Play.Item<Entity>(root, "Key").gameObject;
             c.key.AddComponent<Rigidbody2D>();
             c.key.SetActive(false);
-            var lockPart = Sprite<Level058Lock>(root, "Lock", true);
+            var lockPart = Drawn<Level058Lock>(root, "Lock", true);
             (lockPart.requiredEntity, lockPart.controller) = (c.key.GetComponent<Entity>(), root.GetComponent<LevelController>());
         });
         for (int i = 0; i < 4; i++)
@@ -239,7 +238,7 @@ public class Level061to079Tests
         {
             var c = Play.Part<Level069Controller>(root, "Chain");
             c.controller = root.GetComponent<LevelController>();
-            (c.lockRenderer, c.hotLockRenderer, c.chainRenderer) = (Sprite<SpriteRenderer>(root, "Lock", true), Sprite<SpriteRenderer>(root, "HotLock"), c.gameObject.AddComponent<SpriteRenderer>());
+            (c.lockRenderer, c.hotLockRenderer, c.chainRenderer) = (Drawn<SpriteRenderer>(root, "Lock", true), Drawn<SpriteRenderer>(root, "HotLock"), c.gameObject.AddComponent<SpriteRenderer>());
             (c.weldingToolEntity, c.hammerEntity) = (Play.Item<Entity>(root, "Welder"), Play.Item<Entity>(root, "Hammer"));
         });
         Take("Welder", 0);
@@ -258,7 +257,7 @@ public class Level061to079Tests
         {
             var c = Play.Part<Level071Controller>(root, "Scales");
             c.controller = root.GetComponent<LevelController>();
-            c.weights = new[] { Sprite<Level071Weight>(root, "W0", true), Sprite<Level071Weight>(root, "W1", true) };
+            c.weights = new[] { Drawn<Level071Weight>(root, "W0", true), Drawn<Level071Weight>(root, "W1", true) };
             for (int i = 0; i < 2; i++) (c.weights[i].controller, c.weights[i].requiredIndex) = (c, i + 1);
         });
         foreach (var weight in new[] { "W0", "W1", "W1" })
@@ -275,11 +274,11 @@ public class Level061to079Tests
         Play.Start();
         Play.Level(71, root =>
         {
-            var box = Sprite<Level072Box>(root, "Box", true);
+            var box = Drawn<Level072Box>(root, "Box", true);
             box.targetEntity = Play.Item<Entity>(root, "Crowbar");
-            box.boxOpened = Sprite<SpriteRenderer>(root, "BoxOpened");
+            box.boxOpened = Drawn<SpriteRenderer>(root, "BoxOpened");
             box.boxOpened.gameObject.SetActive(false);
-            var lockPart = Sprite<Level058Lock>(root, "Lock", true);
+            var lockPart = Drawn<Level058Lock>(root, "Lock", true);
             (lockPart.requiredEntity, lockPart.controller) = (Play.Item<Entity>(box.boxOpened.gameObject, "Key"), root.GetComponent<LevelController>());
         });
         Take("Crowbar", 0);
@@ -296,12 +295,12 @@ public class Level061to079Tests
         Play.Start();
         Play.Level(76, root =>
         {
-            var doors = Sprite<Level077Doors>(root, "Cabinet", true);
+            var doors = Drawn<Level077Doors>(root, "Cabinet", true);
             (doors.requiredEntity, doors.leftDoor, doors.rightDoor) = (Play.Item<Entity>(root, "Wrench"), Play.Part(root, "CabinetLeft").transform, Play.Part(root, "CabinetRight").transform);
             (doors.leftTargetX, doors.rightTargetX) = (-1, 1);
-            Sprite<Level077Poster>(root, "Poster", true).brokenSpriteRenderer = Sprite<SpriteRenderer>(root, "PosterTorn");
+            Drawn<Level077Poster>(root, "Poster", true).brokenSpriteRenderer = Drawn<SpriteRenderer>(root, "PosterTorn");
             doors.pompEntity = Play.Item<Entity>(root, "Pomp");
-            var jack = Sprite<Level077Jack>(root, "Jack", true);
+            var jack = Drawn<Level077Jack>(root, "Jack", true);
             (jack.pompLeft, jack.pompRight, jack.controller) = (Play.Part(jack.gameObject, "WheelsLeft").transform, Play.Part(jack.gameObject, "WheelsRight").transform, root.GetComponent<LevelController>());
             (jack.doorLeft, jack.doorRight, doors.jack) = (root.transform.Find("DoorLeft"), root.transform.Find("DoorRight"), jack.gameObject);
             jack.gameObject.SetActive(false);
@@ -322,11 +321,11 @@ public class Level061to079Tests
         Play.Start();
         Play.Level(77, root =>
         {
-            Sprite<Level078Alga>(root, "Alga", true).requiredEntity = Play.Item<Entity>(root, "Brush");
-            var pipe = Sprite<Level078Pipe>(root, "Pipe", true);
+            Drawn<Level078Alga>(root, "Alga", true).requiredEntity = Play.Item<Entity>(root, "Brush");
+            var pipe = Drawn<Level078Pipe>(root, "Pipe", true);
             (pipe.pipePart00, pipe.pipePart01, pipe.weldingTool) = (Play.Item<Entity>(root, "Part0"), Play.Item<Entity>(root, "Part1"), Play.Item<Entity>(root, "Welder"));
             (pipe.steam00, pipe.steam01) = (Play.Part(root, "Steam0").transform, Play.Part(root, "Steam1").transform);
-            (pipe.pipe00, pipe.pipe01, pipe.hot00, pipe.hot01) = (Sprite<SpriteRenderer>(root, "P0"), Sprite<SpriteRenderer>(root, "P1"), Sprite<SpriteRenderer>(root, "H0"), Sprite<SpriteRenderer>(root, "H1"));
+            (pipe.pipe00, pipe.pipe01, pipe.hot00, pipe.hot01) = (Drawn<SpriteRenderer>(root, "P0"), Drawn<SpriteRenderer>(root, "P1"), Drawn<SpriteRenderer>(root, "H0"), Drawn<SpriteRenderer>(root, "H1"));
             pipe.controller = root.GetComponent<LevelController>();
         });
         Take("Brush", 0);
@@ -345,7 +344,7 @@ public class Level061to079Tests
         Play.Start();
         Play.Level(78, root =>
         {
-            var k = Sprite<Level079Keyboard>(root, "Keyboard", true);
+            var k = Drawn<Level079Keyboard>(root, "Keyboard", true);
             (k.tip, k.controller) = (Play.Part(root, "Tip").transform, root.GetComponent<LevelController>());
             Keypad(k.gameObject, "7105", k, "OnLevelOpened");
         });
