@@ -168,9 +168,9 @@ namespace UnityEngine
             if (!mb.started) pendingStart.Add(mb);
         }
 
+        // Disabling a script leaves its coroutines running, as in Unity; deactivating its object stops them.
         internal static void Disable(MonoBehaviour mb)
         {
-            StopCoroutines(mb);
             if (!mb.enableCalled) return;
             mb.enableCalled = false;
             Call(mb, "OnDisable", null);
@@ -186,7 +186,7 @@ namespace UnityEngine
 
         internal static void Deactivate(GameObject go)
         {
-            foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray()) Disable(mb);
+            foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray()) { StopCoroutines(mb); Disable(mb); }
             foreach (var child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
         }
