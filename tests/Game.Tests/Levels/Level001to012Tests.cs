@@ -24,6 +24,7 @@ public class Level001to012Tests
     static void Use(string item, string target)
     {
         var go = Play.In(item);
+        Play.Frames(0.1f);
         Play.Tap(go);
         Play.Frames(1);
         Play.Tap(go.transform.parent.gameObject);
@@ -115,5 +116,157 @@ public class Level001to012Tests
         Play.Frames(4);
         Assert.Equal(2, Play.State(3));
         Assert.Equal(1, Play.State(4));
+    }
+
+    [Fact]
+    public void Level005_CleanTheLockWithTheSpraySpongeFromUnderwater()
+    {
+        Play.Start();
+        Play.Level(4, root =>
+        {
+            var level = root.GetComponent<LevelController>();
+            var view = Play.Part(root, "View");
+            var down = Play.Part<SubmarineHole>(view, "Hole");
+            down.underwater = true;
+            var up = Play.Part<SubmarineHole>(view, "Surface", 0, -6);
+            down.controller = up.controller = level;
+            down.objectToMove = up.objectToMove = view;
+            var cover = Play.Part<SubmarineCover>(view, "Cover", 0, 2);
+            cover.leftBounce = -1;
+            cover.rightBounce = 3;
+            var spray = Play.Item<Entity>(view, "Spray", 0, 2);
+            spray.combineWith = Play.Item<Entity>(view, "Sponge", 2, -6);
+            spray.combineResult = Play.Item<Entity>(root, "WetSponge", 0, 9);
+            var lk = Play.Part<Level005Lock>(view, "Lock", 1, 0);
+            With<BoxCollider2D>(lk.gameObject);
+            With<Animator>(lk.gameObject);
+            lk.targetEntity = spray.combineResult;
+            lk.controller = level;
+        });
+        Play.Drag(Play.In("View/Cover"), new Vector3(2, 2, 0));
+        Play.Tap(Play.In("View/Spray"));
+        Play.Tap(Play.In("View/Hole"));
+        Play.Frames(1.2f);
+        Play.Tap(Play.In("View/Sponge"));
+        Play.Tap(Play.In("View/Surface"));
+        Play.Frames(1.2f);
+        Play.Select(0);
+        Play.Select(1);
+        Play.Select(0);
+        var lockGo = Play.In("View/Lock");
+        Play.Tap(lockGo);
+        Event(lockGo.GetComponent<Animator>(), "Open", "OpenDoors");
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(4));
+        Assert.Equal(1, Play.State(5));
+    }
+
+    [Fact]
+    public void Level006_TiltTheCanonLeftThenLoadAndLightIt()
+    {
+        Play.Start();
+        Play.Level(5, root =>
+        {
+            var canon = Play.Part<Level006Canon>(root, "Canon", 2, 0);
+            With<Animator>(canon.gameObject);
+            canon.leftBounce = -1;
+            canon.rightBounce = 2;
+            canon.canonRight = Play.Part(canon.gameObject, "Right");
+            canon.canonCenter = Play.Part(canon.gameObject, "Center");
+            canon.doorLeft = With<SpriteRenderer>(root.transform.Find("DoorLeft").gameObject).gameObject;
+            canon.doorRight = With<SpriteRenderer>(root.transform.Find("DoorRight").gameObject).gameObject;
+            canon.explosion = With<Animator>(Play.Part(root, "Explosion")).gameObject;
+            canon.explosion.SetActive(false);
+            canon.canonBall = Play.Item<Entity>(root, "Ball", -2, -2);
+            canon.matches = Play.Item<Entity>(root, "Matches", 2, -2);
+            canon.controller = root.GetComponent<LevelController>();
+        });
+        Input.acceleration = new Vector3(-1, 0, 0);
+        Play.Frames(1.5f);
+        Input.acceleration = Vector3.zero;
+        Use("Ball", "Canon");
+        Use("Matches", "Canon");
+        var animator = Play.In("Canon").GetComponent<Animator>();
+        Event(animator, "Fire", "Fire");
+        animator.SendMessage("OpenRoom");
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(5));
+        Assert.Equal(1, Play.State(6));
+    }
+
+    [Fact]
+    public void Level007_GoDownTheHoleBreakTheBarrelAndPlaceItsLever()
+    {
+        Play.Start();
+        var level = Play.Level(6, root =>
+        {
+            With<Animator>(root);
+            var roomController = With<RoomController>(root);
+            roomController.levelController = root.GetComponent<LevelController>();
+            var view = Play.Part(root, "View");
+            var hole = Play.Part<MagicHole>(view, "Hole");
+            hole.openedDoor = Play.Part(view, "OpenedHole");
+            var back = Play.Part<MagicHole>(view, "Ladder", 0, -6);
+            back.undergroundHole = true;
+            hole.room = back.room = view;
+            var barrel = Play.Part<Level007Barrel>(view, "Barrel", 2, -6);
+            With<SpriteRenderer>(barrel.gameObject);
+            With<Animator>(barrel.gameObject);
+            barrel.requiredEntity = Play.Item<Entity>(view, "Hammer", -2, -6);
+            barrel.lever = Play.Item<Entity>(view, "Lever", 2, -6).gameObject;
+            barrel.lever.SetActive(false);
+            var holder = Play.Part<Level007LeverHolder>(view, "Holder", 1, 1);
+            With<BoxCollider2D>(holder.gameObject);
+            With<Animator>(holder.gameObject);
+            holder.requiredEntity = barrel.lever.GetComponent<Entity>();
+            holder.roomController = roomController;
+        });
+        Play.Tap(Play.In("View/Hole"));
+        Play.Frames(0.6f);
+        Play.Tap(Play.In("View/Hole"));
+        Play.Frames(1.2f);
+        Use("View/Hammer", "View/Barrel");
+        Event(Play.In("View/Barrel").GetComponent<Animator>(), "Break", "ChangeView");
+        Play.Tap(Play.In("View/Ladder"));
+        Play.Frames(1.2f);
+        Use("View/Lever", "View/Holder");
+        var holder = Play.In("View/Holder").GetComponent<Animator>();
+        Event(holder, "PlaceLever", "PlaceLever");
+        Play.Tap(holder.gameObject);
+        Event(holder, "Activate", "OpenDoors");
+        Event(level.GetComponent<Animator>(), "OpenDoors", "SetDoorsOpened");
+        Assert.Equal(2, Play.State(6));
+        Assert.Equal(1, Play.State(7));
+    }
+
+    [Fact]
+    public void Level008_MakeItDeepNightAndTypeTheCodeOnTheKeypad()
+    {
+        Play.Start();
+        Play.Level(7, root =>
+        {
+            var night = With<Level008Controller>(root);
+            var keys = With<LevelKeyboardController>(root);
+            keys.validPassword = "4712";
+            keys.onValidPasswordEntered = "OnKeyboardValidPasswordEntered";
+            keys.onValidPasswordEnteredComponent = night;
+            night.controller = keys;
+            var clock = Play.Part<Level008Clock>(root, "Clock");
+            clock.animator = With<Animator>(root);
+            clock.controller = night;
+            var switcher = Play.Part<Level008Switcher>(root, "Switcher");
+            switcher.controller = night;
+            switcher.night = Play.Part(root, "Night");
+            switcher.deepNight = Play.Part(root, "DeepNight");
+            switcher.deepNight.SetActive(false);
+            Play.Part<Level008Keyboard>(root, "Keyboard").controller = keys;
+        });
+        Play.Tap(Play.In("Clock"));
+        Play.Tap(Play.In("Switcher"));
+        Play.Tap(Play.In("Keyboard"));
+        foreach (var c in "4712") Play.Tap("Key" + c);
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(7));
+        Assert.Equal(1, Play.State(8));
     }
 }
