@@ -269,4 +269,122 @@ public class Level001to012Tests
         Assert.Equal(2, Play.State(7));
         Assert.Equal(1, Play.State(8));
     }
+
+    [Fact]
+    public void Level009_LiftThePlankOffAndLetItDrop()
+    {
+        Play.Start();
+        Play.Level(8, root =>
+        {
+            var plank = Play.Part<Level009Plank>(root, "Plank", 0, 1);
+            With<BoxCollider2D>(plank.gameObject);
+            plank.leftBounce = -2;
+            plank.rightBounce = 2;
+            plank.topBounce = 4;
+            plank.controller = root.GetComponent<LevelController>();
+        });
+        Play.Drag(Play.In("Plank"), new Vector3(0, 3.5f, 0));
+        Play.Frames(2);
+        Assert.Equal(2, Play.State(8));
+        Assert.Equal(1, Play.State(9));
+    }
+
+    [Fact]
+    public void Level010_TurnGravityOverToPressTheCeilingAndFloorButtons()
+    {
+        Play.Start();
+        Play.Level(9, root =>
+        {
+            var gravity = Play.Part<Level010Controller>(root, "Switch");
+            gravity.labelRenderer = With<SpriteRenderer>(Play.Part(root, "Label"));
+            gravity.leverOn = Play.Part(root, "LeverOn");
+            gravity.leverOff = Play.Part(root, "LeverOff");
+            var box = Play.Part<Level010Box>(root, "Box", -2, -2);
+            With<BoxCollider2D>(box.gameObject);
+            gravity.boxRigidbody = With<Rigidbody2D>(box.gameObject);
+            gravity.boxAnimator = With<Animator>(box.gameObject);
+            gravity.boxController = box;
+            box.leftBounce = -2;
+            box.rightBounce = 2;
+            gravity.controller = root.GetComponent<LevelController>();
+            Level010Button Button(string name, float y)
+            {
+                var b = Play.Part<Level010Button>(root, name, 2, y);
+                With<SpriteRenderer>(b.gameObject);
+                b.controller = gravity;
+                return b;
+            }
+            gravity.buttons = new[] { Button("Ceiling", 2), Button("Floor", -2) };
+        });
+        var box = Play.In("Box");
+        Play.Tap(Play.In("Switch"));
+        Play.Drag(box, new Vector3(2, 2, 0));
+        Play.In("Ceiling").SendMessage("OnTriggerEnter2D", box.GetComponent<Collider2D>());
+        Play.Tap(Play.In("Switch"));
+        Play.In("Floor").SendMessage("OnTriggerEnter2D", box.GetComponent<Collider2D>());
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(9));
+        Assert.Equal(1, Play.State(10));
+    }
+
+    [Fact]
+    public void Level011_WearTheMaskAndCleanThePuddle()
+    {
+        Play.Start();
+        Play.Level(10, root =>
+        {
+            var mask = Play.Part<Level011Mask>(root, "Mask");
+            With<BoxCollider2D>(mask.gameObject);
+            mask.maskAnimator = With<Animator>(mask.gameObject);
+            mask.partsAnimator = With<Animator>(Play.Part(root, "Parts"));
+            var puddle = mask.puddleController = Play.Part<Level011Puddle>(root, "Puddle", 0, -2);
+            puddle.puddleAnimator = With<Animator>(puddle.gameObject);
+            puddle.requiredEntity = Play.Item<Entity>(root, "Bucket", 2, -2);
+            puddle.levelController = root.GetComponent<LevelController>();
+        });
+        Play.Tap(Play.In("Mask"));
+        Use("Bucket", "Puddle");
+        Event(Play.In("Puddle").GetComponent<Animator>(), "Clean", "OpenDoors");
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(10));
+        Assert.Equal(1, Play.State(11));
+    }
+
+    [Fact]
+    public void Level012_DropTheJugMopUpAndUnlockWithItsKey()
+    {
+        Play.Start();
+        Play.Level(11, root =>
+        {
+            var level = root.GetComponent<LevelController>();
+            var jug = Play.Part<Level012Jugful>(root, "Jug");
+            With<BoxCollider2D>(jug.gameObject);
+            jug.downBounce = -1;
+            jug.topBounce = 5;
+            jug.controller = level;
+            jug.shadowTransform = Play.Part(root, "Shadow").transform;
+            var broken = Play.Part<Level12BrokenJugful>(root, "Broken", 0, -0.3f);
+            broken.jugfulAnimator = With<Animator>(broken.gameObject);
+            broken.mopAnimator = With<Animator>(Play.Part(root, "Mopping"));
+            broken.requiredEntity = Play.Item<Entity>(root, "Mop", 2, -2);
+            broken.levelController = level;
+            jug.brokenJugful = broken.gameObject;
+            jug.key = Play.Item<Entity>(root, "Key", 0, -0.3f).gameObject;
+            jug.brokenJugful.SetActive(false);
+            jug.key.SetActive(false);
+            var door = Play.Part<Level012Door>(root, "Door", 1, 0);
+            door.requiredEntity = jug.key.GetComponent<Entity>();
+            var keyInLock = Play.Part<Level012Key>(root, "KeyInLock", 1, 0);
+            keyInLock.controller = level;
+            door.keyAnimator = With<Animator>(keyInLock.gameObject);
+        });
+        Play.Drag(Play.In("Jug"), new Vector3(0, 4.5f, 0));
+        Play.Frames(1);
+        Use("Mop", "Broken");
+        Use("Key", "Door");
+        Event(Play.In("KeyInLock").GetComponent<Animator>(), "Unlock", "OnDoorUnlocked");
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(11));
+        Assert.Equal(1, Play.State(12));
+    }
 }
