@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using Game.Levels.Level116;
 using Game.Levels.Level118;
+using Game.Levels.Level120;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -77,5 +78,56 @@ public class Level116to125Tests
         foreach (var i in new[] { 0, 2, 0, 1, 3, 2 }) { Play.Tap(Play.In("Cell" + i)); Play.Frames(0.6f); }
         Play.Frames(2.5f);
         Opened(117);
+    }
+    [Fact]
+    public void Level119_DragsTheMirrorIntoTheRay()
+    {
+        Play.Start();
+        Play.Level(118, root =>
+        {
+            var field = Play.Part<Level119Field>(root, "Field");
+            Set(field, "controller", root.GetComponent<LevelController>());
+            var cells = new[] { 1f, 2f }.Select(y => Play.Part<Level119Cell>(field.gameObject, "Cell" + y, 1, -y)).ToArray();
+            for (int i = 0; i < 2; i++) Set(Play.Part<Level119Point>(field.gameObject, "Point" + i), "_rayRenderer", Pic(field.gameObject, "Ray" + i));
+            var target = Pic(field.gameObject, "Target", 2, 0).gameObject.AddComponent<Level119Target>();
+            target.gameObject.AddComponent<CircleCollider2D>().radius = 0.2f;
+            target.gameObject.layer = LayerMask.NameToLayer("Targets");
+            var mirror = Play.Part(cells[1].gameObject, "Mirror");
+            mirror.layer = LayerMask.NameToLayer("Mirrors");
+            mirror.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.1f);
+            var drag = mirror.AddComponent<Level119Mirror>();
+            drag.dragTarget = mirror.transform; drag.dragDirection = Level120Drag.Direction.Both;
+            drag.verticalLimits = drag.horizontalLimits = new Vector2(-5, 5);
+            Set(drag, "_parentCell", cells[1]); Set(drag, "_field", field); Set(cells[1], "_mirror", drag);
+            Set(field, "_mirrors", new System.Collections.Generic.List<Level119Mirror> { drag });
+        });
+        Play.Drag(Play.In("Field/Cell2/Mirror"), Play.In("Field/Cell1").transform.position);
+        Play.Frames(5f);
+        Opened(118);
+    }
+
+    [Fact]
+    public void Level120_SlidesTheBarAsideAndTheGoldenBlockOut()
+    {
+        Play.Start();
+        Play.Level(119, root =>
+        {
+            var field = Play.Part<Level120Field>(root, "Field");
+            field.controller = root.GetComponent<LevelController>();
+            field.shadowRenderer = Pic(root, "Shadow");
+            field.blocks = new[] { (18, Level120Drag.Direction.Horizontal), (21, Level120Drag.Direction.Vertical) }.Select(b =>
+            {
+                var block = Play.Part<Level120Block>(field.gameObject, "Block" + b.Item1, 0.51f * (b.Item1 % 6) - 1.326f, 0.51f * (b.Item1 / 6) - 1.377f);
+                block.cellID = b.Item1; block.size = 2; block.dragDirection = b.Item2; block.field = field; block.dragTarget = block.transform;
+                return block;
+            }).ToArray();
+            field.goldenBlock = field.blocks[0];
+            field.blocksColliders = field.blocks.Select(b => (Collider2D)b.gameObject.AddComponent<BoxCollider2D>()).ToArray();
+        });
+        Play.Drag(Play.In("Field/Block21"), Play.In("Field/Block21").transform.position + new Vector3(0, -1.02f));
+        Play.Frames(0.5f);
+        Play.Drag(Play.In("Field/Block18"), Play.In("Field/Block18").transform.position + new Vector3(2.04f, 0));
+        Play.Frames(4f);
+        Opened(119);
     }
 }
