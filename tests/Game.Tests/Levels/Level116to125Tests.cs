@@ -15,11 +15,12 @@ public class Level116to125Tests
     // Sets fields as the prefab does, private [SerializeField] ones included: name, value, name, value...
     static void Set(object o, params object[] fields)
     {
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         for (int i = 0; i < fields.Length; i += 2)
         {
-            var t = o.GetType();
-            while (t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
-            t.GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).SetValue(o, fields[i + 1]);
+            FieldInfo f = null;
+            for (var t = o.GetType(); f == null; t = t.BaseType) f = t.GetField((string)fields[i], all);
+            f.SetValue(o, fields[i + 1]);
         }
     }
 
@@ -108,10 +109,12 @@ public class Level116to125Tests
             }).ToArray();
             foreach (var (cell, i) in c.cells.Select((x, i) => (x, i))) { cell.controller = c; cell.linkedCell = c.cells[i ^ 1]; }
         });
+        // A wrong pair first: both cells hide again.
         foreach (var i in new[] { 0, 2, 0, 1, 3, 2 }) { Play.Tap(Play.In("Cell" + i)); Play.Frames(0.6f); }
         Play.Frames(2.5f);
         Opened(117);
     }
+
     [Fact]
     public void Level119_DragsTheMirrorIntoTheRay()
     {
@@ -210,6 +213,7 @@ public class Level116to125Tests
             var cells = Enumerable.Range(0, 4).Select(i => Pic(game.gameObject, "Cell" + i, i, 0).gameObject.AddComponent<Level122Cell>()).ToArray();
             for (int i = 0; i < 4; i++) Set(cells[i], "_link", cells[(i + 1) % 4], "_minigame", game);
         });
+        // A cell that does not follow the lit one puts all out.
         foreach (var i in new[] { 0, 2, 0, 1, 2, 3 }) { Play.Tap(Play.In("Minigame/Cell" + i)); Play.Frames(0.6f); }
         Play.Frames(3f);
         Opened(121);
