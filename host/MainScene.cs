@@ -87,7 +87,8 @@ public static class MainScene
         gm.langIconRU = new Sprite("LangRU");
 
         var levels = Obj("LevelsManager").AddComponent<LevelsManager>();
-        levels.levelsPrefabs = new string[LevelCount];
+        // One slot past the last level stays empty, so its Elevator finds no further level.
+        levels.levelsPrefabs = new string[LevelCount + 1];
         for (int i = 0; i < LevelCount; i++)
             levels.levelsPrefabs[i] = Resources.Load(LevelPath(i)) != null ? LevelPath(i) : null;
         gm.levelsManager = levels.gameObject;
