@@ -1,0 +1,192 @@
+using UnityEngine;
+using Xunit;
+
+public class Level080to099Tests
+{
+    static SpriteRenderer R(GameObject parent, string name, float x = 0, float y = 0) => Play.Part<SpriteRenderer>(parent, name, x, y);
+
+    // A part with a sprite and a box collider, as most tappable parts are.
+    static GameObject Solid(GameObject parent, string name, float x = 0, float y = 0)
+    {
+        var go = R(parent, name, x, y).gameObject;
+        go.AddComponent<BoxCollider2D>();
+        return go;
+    }
+
+    static T Box<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Component => Solid(parent, name, x, y).AddComponent<T>();
+
+    // Taps an item of the level so that it flies into the inventory.
+    static void Pick(string item)
+    {
+        Play.Tap(Play.In(item));
+        Play.Frames(1f);
+    }
+
+    // Selects the item of an inventory cell and taps a part of the level with it.
+    static void Use(int cell, string part)
+    {
+        Play.Select(cell);
+        Play.Tap(Play.In(part));
+    }
+
+    // Opens the shared keypad through the level's keyboard part and types the code.
+    static void Type(string part, string code)
+    {
+        Play.In(part).SendMessage("ShowKeyboard");
+        foreach (var c in code) Play.Tap("Key" + c);
+    }
+
+    static LevelKeyboardController Keyboard(GameObject root, string code)
+    {
+        var keyboard = Play.Part<LevelKeyboardController>(root, "Keyboard");
+        keyboard.validPassword = code;
+        keyboard.onValidPasswordEnteredComponent = root.GetComponent<LevelController>();
+        keyboard.onValidPasswordEntered = "OpenRoom";
+        return keyboard;
+    }
+
+    [Fact]
+    public void Level080_FreezeTheMonsterAndBreakItWithTheAxeTwice()
+    {
+        Play.Start();
+        Play.Level(79, root =>
+        {
+            var monster = Box<Level080Monster>(root, "Monster");
+            monster.stickIceEntity = Play.Item<Entity>(root, "IceStick", -1);
+            monster.axeEntity = Play.Item<Entity>(root, "Axe", 1);
+            monster.body = R(root, "Body");
+            monster.hand00 = R(root, "Hand00");
+            monster.hand01 = R(root, "Hand01");
+            monster.bodyFrozen = R(root, "BodyFrozen");
+            monster.crack = R(root, "Crack");
+            monster.ice = R(root, "Ice");
+            monster.axeCollider = monster.axeEntity.GetComponent<BoxCollider2D>();
+            monster.controller = root.GetComponent<LevelController>();
+        });
+        Pick("IceStick");
+        Use(0, "Monster");
+        Play.Frames(1.2f);
+        Pick("Axe");
+        Use(0, "Monster");
+        Play.Frames(0.7f);
+        Play.Tap(Play.In("Monster"));
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(79));
+        Assert.Equal(1, Play.State(80));
+    }
+
+    [Fact]
+    public void Level081_PutTheBatteryIntoTheHolder()
+    {
+        Play.Start();
+        Play.Level(80, root =>
+        {
+            var holder = Box<Level081Holder>(root, "Holder");
+            holder.requiredEntity = Play.Item<Entity>(root, "Battery", 1);
+            holder.batteryRenderer = R(root, "BatteryShown");
+            holder.okRenderer = R(root, "Ok");
+            holder.smallBatteryRenderer = R(root, "SmallBattery");
+            holder.controller = root.GetComponent<LevelController>();
+        });
+        Pick("Battery");
+        Use(0, "Holder");
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(80));
+        Assert.Equal(1, Play.State(81));
+    }
+
+    [Fact]
+    public void Level082_OpenTheBoxAndTurnTheCircleUntilTheColoursMatch()
+    {
+        Play.Start();
+        Play.Level(81, root =>
+        {
+            var box = Box<Level082Box>(root, "Box");
+            box.closedRenderer = R(root, "Closed");
+            box.openedRenderer = R(root, "Opened");
+            var field = Play.Part<Level082Controller>(root, "Field");
+            box.field = field.transform;
+            field.controller = root.GetComponent<LevelController>();
+            var positions = new Level082Position[3];
+            for (int i = 0; i < 3; i++)
+            {
+                positions[i] = Play.Part<Level082Position>(field.gameObject, "Position" + i, i);
+                positions[i].figure = Play.Part(positions[i].gameObject, "Figure").transform;
+                positions[i].currentType = i == 0 ? Level082Controller.Type.RED : Level082Controller.Type.GREEN;
+                positions[i].requiredType = i == 1 ? Level082Controller.Type.RED : Level082Controller.Type.GREEN;
+            }
+            field.circles = new[] { new Level082Controller.Circle { positions = positions } };
+        });
+        Play.Tap(Play.In("Box"));
+        Play.Frames(0.6f);
+        Play.Tap(Play.In("Box"));
+        Play.Frames(1f);
+        Play.In("Field").SendMessage("RotateCircle", 0);
+        Play.Frames(3.5f);
+        Assert.Equal(2, Play.State(81));
+        Assert.Equal(1, Play.State(82));
+    }
+
+    [Fact]
+    public void Level083_OpenTheBoxGetTheTntAndBlowTheDoor()
+    {
+        Play.Start();
+        Play.Level(82, root =>
+        {
+            var box = Box<Level083Box>(root, "Box");
+            box.requiredEntity = Play.Item<Entity>(root, "Crowbar", 1);
+            box.closedRenderer = R(root, "Closed");
+            box.openedRenderer = Solid(root, "Opened").GetComponent<SpriteRenderer>();
+            var tnt = Play.Item<Entity>(root, "Tnt", -1);
+            box.tntRenderer = tnt.GetComponent<SpriteRenderer>();
+            tnt.GetComponent<BoxCollider2D>().enabled = box.openedRenderer.GetComponent<BoxCollider2D>().enabled = false;
+            var door = Box<Level083Door>(root, "Door", 0, 2);
+            door.tntEntity = tnt;
+            door.zippoEntity = Play.Item<Entity>(root, "Zippo", 2);
+            door.smokeRenderer = R(root, "Smoke");
+            door.doorLeft = R(root, "Left");
+            door.doorRight = R(root, "Right");
+            door.doorsBroken = R(root, "Broken");
+            door.controller = root.GetComponent<LevelController>();
+        });
+        Pick("Crowbar");
+        Use(0, "Box");
+        Play.Frames(0.2f);
+        Pick("Tnt");
+        Use(0, "Door");
+        Play.Frames(1.2f);
+        Pick("Zippo");
+        Use(0, "Door");
+        Play.Frames(0.5f);
+        Assert.Equal(2, Play.State(82));
+        Assert.Equal(1, Play.State(83));
+    }
+
+    [Fact]
+    public void Level084_PullTheChainBreakTheBoxAndTypeTheCardsCode()
+    {
+        Play.Start();
+        Play.Level(83, root =>
+        {
+            var chain = Box<Level084Chain>(root, "Chain", 0, 3);
+            chain.chainHolder = Solid(root, "Holder", 0, 4).transform;
+            var box = Box<Level084Box>(root, "Box", 1, -1);
+            chain.box = box.gameObject;
+            box.hammer = Play.Item<Entity>(root, "Hammer", -2);
+            box.openedBox = Play.Part(root, "OpenedBox");
+            box.card = Play.Part(root, "Card");
+            box.gameObject.SetActive(false);
+            box.openedBox.SetActive(false);
+            box.card.SetActive(false);
+            Keyboard(root, "4719");
+        });
+        Play.Drag(Play.In("Chain"), new Vector3(0, 0, 0));
+        Play.Frames(2.5f);
+        Pick("Hammer");
+        Use(0, "Box");
+        Type("Keyboard", "4719");
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(83));
+        Assert.Equal(1, Play.State(84));
+    }
+}
