@@ -189,4 +189,155 @@ public class Level080to099Tests
         Assert.Equal(2, Play.State(83));
         Assert.Equal(1, Play.State(84));
     }
+
+    [Fact]
+    public void Level085_OpenTheCupboardTiltTheChainsawOutAndSawThePlank()
+    {
+        Play.Start();
+        Play.Level(84, root =>
+        {
+            var cupboard = Box<Level085Cupboard>(root, "Cupboard");
+            cupboard.closedDoor00 = R(root, "Closed0");
+            cupboard.closedDoor01 = R(root, "Closed1");
+            cupboard.openedDoor00 = R(root, "Opened0");
+            cupboard.openedDoor01 = R(root, "Opened1");
+            var saw = Play.Item<Entity>(root, "Chainsaw").gameObject.AddComponent<Level085Chainsaw>();
+            saw.leftBounce = -1;
+            saw.rightBounce = 1;
+            var plank = Box<Level085Plank>(root, "Plank", 0, 2);
+            plank.chainsawEntity = saw.GetComponent<Entity>();
+            plank.controller = root.GetComponent<LevelController>();
+        });
+        Play.Tap(Play.In("Cupboard"));
+        Input.acceleration = new Vector3(1, 0, 0);
+        Play.Frames(1.5f);
+        Input.acceleration = Vector3.zero;
+        Assert.True(Play.In("Chainsaw").transform.position.x >= 1);
+        Pick("Chainsaw");
+        Use(0, "Plank");
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(84));
+        Assert.Equal(1, Play.State(85));
+    }
+
+    [Fact]
+    public void Level086_TiltTheBallIntoTheHole()
+    {
+        Play.Start();
+        Play.Level(85, root =>
+        {
+            var ball = Play.Part<Level086Ball>(root, "Ball");
+            ball.gameObject.AddComponent<Rigidbody2D>();
+            ball.gameObject.AddComponent<CircleCollider2D>();
+            ball.defaultParent = root.transform;
+            ball.controller = root.GetComponent<LevelController>();
+            Play.Part<Level086HorisontalPlatform>(root, "HorisontalPlatform").gameObject.AddComponent<BoxCollider2D>();
+            Play.Part<Level086VerticalPlatform>(root, "VerticalPlatform").gameObject.AddComponent<BoxCollider2D>();
+            Play.Part<CircleCollider2D>(root, "Hole", 2, -2).isTrigger = true;
+        });
+        Input.acceleration = new Vector3(0.5f, -1, 0);
+        Play.Frames(1f);
+        Input.acceleration = Vector3.zero;
+        Assert.True(Play.In("Ball").GetComponent<Rigidbody2D>().velocity.x > 0);
+        Play.In("Ball").SendMessage("OnTriggerEnter2D", Play.In("Hole").GetComponent<Collider2D>());
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(85));
+        Assert.Equal(1, Play.State(86));
+    }
+
+    [Fact]
+    public void Level087_TurnTheElementsToUnlockTheLastAndOpen()
+    {
+        Play.Start();
+        Play.Level(86, root =>
+        {
+            var controller = Play.Part<Level087Controller>(root, "Controller");
+            controller.controller = root.GetComponent<LevelController>();
+            var elements = new Level087Element[4];
+            for (int i = 0; i < 4; i++)
+            {
+                elements[i] = Box<Level087Element>(controller.gameObject, "Element" + i, i - 1.5f);
+                elements[i].controller = controller;
+                elements[i].unlocked = i < 3;
+                elements[i].state = i == 1 ? 3 : i == 3 ? 0 : 1;
+                elements[i].transform.eulerAngles = new Vector3(0, 0, 90 * elements[i].state);
+            }
+            (controller.element00, controller.element01, controller.element02, controller.element03) = (elements[0], elements[1], elements[2], elements[3]);
+        });
+        foreach (var i in new[] { 0, 1, 2, 0, 0, 3 })
+        {
+            Play.Tap(Play.In("Controller/Element" + i));
+            Play.Frames(1.1f);
+        }
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(86));
+        Assert.Equal(1, Play.State(87));
+    }
+
+    [Fact]
+    public void Level088_ShowTheBatteriesSignsWithTheProjectorAndTypeTheCode()
+    {
+        Play.Start();
+        Play.Level(87, root =>
+        {
+            var projector = Box<Level088Projector>(root, "Projector");
+            projector.element00 = Play.Item<Entity>(root, "Element0", -1);
+            projector.element01 = Play.Item<Entity>(root, "Element1", 1);
+            projector.element02 = Play.Item<Entity>(root, "Element2", 2);
+            projector.sign00 = R(root, "Sign0");
+            projector.sign01 = R(root, "Sign1");
+            projector.sign02 = R(root, "Sign2");
+            projector.light = R(root, "Light");
+            Keyboard(root, "615");
+        });
+        for (int i = 0; i < 3; i++)
+        {
+            Pick("Element" + i);
+            Use(i, "Projector");
+            Play.Frames(3.2f);
+        }
+        Type("Keyboard", "615");
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(87));
+        Assert.Equal(1, Play.State(88));
+    }
+
+    [Fact]
+    public void Level089_HeatThePliersForgeTheKeyCoolItAndUnlock()
+    {
+        Play.Start();
+        Play.Level(88, root =>
+        {
+            Entity Hidden(string name, float x)
+            {
+                var item = Play.Item<Entity>(root, name, x, 2);
+                item.GetComponent<BoxCollider2D>().enabled = false;
+                return item;
+            }
+            var fire = Box<Level089Fire>(root, "Fire", -2);
+            fire.pliersEntity = Play.Item<Entity>(root, "Pliers", -2, -2);
+            fire.hotPliersEntity = Hidden("HotPliers", -2);
+            var forge = Box<Level089Forge>(root, "Forge");
+            forge.pliersEntity = fire.hotPliersEntity;
+            forge.pliersWithKeyEntity = Hidden("PliersWithKey", 0);
+            forge.hammer = Play.Item<Entity>(root, "Hammer", 0, -2);
+            forge.hotPliers = R(root, "HotPliersOnForge");
+            var water = Box<Level089Water>(root, "Water", 2);
+            water.pliersEntity = forge.pliersWithKeyEntity;
+            water.key = Hidden("Key", 2);
+            water.smoke = R(root, "Smoke");
+            var lockPart = Box<Level089Lock>(root, "Lock", 0, 3);
+            lockPart.keyEntity = water.key;
+            lockPart.controller = root.GetComponent<LevelController>();
+        });
+        foreach (var (item, cell, part) in new[] { ("Pliers", 0, "Fire"), ("HotPliers", 0, "Forge"), ("Hammer", 0, "Forge"), ("PliersWithKey", 1, "Water"), ("Key", 1, "Lock") })
+        {
+            Pick(item);
+            Use(cell, part);
+            Play.Frames(1.2f);
+        }
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(88));
+        Assert.Equal(1, Play.State(89));
+    }
 }
