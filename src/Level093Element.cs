@@ -64,6 +64,9 @@ public class Level093Element : MonoBehaviour, IPointerDownHandler, IDragHandler 
         if (targetCell != null && targetCell.element == null && !targetCell.locked) {
             Level093Cell aux1 = null;
             Level093Cell aux2 = cell;
+            // The old cell is freed before the chain steps in, so it is left empty when no element
+            // follows.
+            cell.element = null;
             // Chain move. Each connected element steps into the cell the one before it left, so
             // the array order has to run from the head to the tail.
             for (int i = 0 ; i < connectedElements.Length ; i++) {
@@ -71,8 +74,8 @@ public class Level093Element : MonoBehaviour, IPointerDownHandler, IDragHandler 
                 connectedElements[i].SetCell(aux2);
                 aux2 = aux1;
             }
-            // Cell is cleared before SetCell so the old cell, which the first connected element
-            // now holds, is not wiped to null.
+            // Cell is cleared before SetCell so the old cell, which the first connected element may
+            // now hold, is not wiped to null.
             cell = null;
             SetCell(targetCell);
             controller.CheckPuzzle();

@@ -340,4 +340,142 @@ public class Level080to099Tests
         Assert.Equal(2, Play.State(88));
         Assert.Equal(1, Play.State(89));
     }
+
+    [Fact]
+    public void Level091_SweepTheRadarAndTapEveryPointItShows()
+    {
+        Play.Start();
+        Play.Level(90, root =>
+        {
+            var controller = Play.Part<Level091Controller>(root, "Controller");
+            controller.controller = root.GetComponent<LevelController>();
+            controller.points = new Level091Point[3];
+            for (int i = 0; i < 3; i++)
+            {
+                controller.points[i] = Box<Level091Point>(root, "Point" + i, i - 1, 1);
+                controller.points[i].controller = controller;
+            }
+            Box<Level091Back>(root, "Back", 0, -3).points = controller.points;
+            Play.Part<Level091Radar>(root, "Radar").gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+        });
+        Play.In("Radar").SendMessage("Rotate");
+        for (int i = 0; i < 3; i++)
+        {
+            Play.Frames(1f);
+            Play.In("Radar").SendMessage("OnTriggerEnter2D", Play.In("Point" + i).GetComponent<Collider2D>());
+            Play.Tap(Play.In("Point" + i));
+        }
+        Play.Frames(3f);
+        Assert.Equal(2, Play.State(90));
+        Assert.Equal(1, Play.State(91));
+    }
+
+    [Fact]
+    public void Level092_DragThePlayerOntoItsPlatform()
+    {
+        Play.Start();
+        Play.Level(91, root =>
+        {
+            var player = Box<Level092Player>(Play.Part(root, "Field"), "Player", 0, -2);
+            player.gameObject.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+            player.joint = player.gameObject.AddComponent<DistanceJoint2D>();
+            player.joint.enabled = false;
+            player.controller = root.GetComponent<LevelController>();
+            Solid(root, "PlayerPlatform", 1, 2);
+        });
+        var player = Play.In("Field/Player");
+        Play.Drag(player, new Vector3(1, 3, 0));
+        player.SendMessage("OnTriggerEnter2D", Play.In("PlayerPlatform").GetComponent<Collider2D>());
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(91));
+        Assert.Equal(1, Play.State(92));
+    }
+
+    [Fact]
+    public void Level093_MoveTheRedElementAsideAndSlideTheGreenOneHome()
+    {
+        Play.Start();
+        Play.Level(92, root =>
+        {
+            var board = Play.Part<Level093Controller>(root, "Board");
+            board.controller = root.GetComponent<LevelController>();
+            foreach (var (name, cell) in new[] { ("Green0", 30), ("Green1", 31), ("Red", 34), ("Green2", 35) })
+            {
+                var element = Box<Level093Element>(board.gameObject, name);
+                element.controller = board;
+                element.defaultCellId = cell;
+                element.connectedElements = new Level093Element[0];
+            }
+        });
+        void Move(string name, float dx, float dy)
+        {
+            var element = Play.In("Board/" + name);
+            Play.Drag(element, element.transform.position + new Vector3(dx, dy, 0));
+        }
+        Move("Red", 0, -0.8f);
+        for (int i = 0; i < 3; i++) Move("Green2", -0.8f, 0);
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(92));
+        Assert.Equal(1, Play.State(93));
+    }
+
+    [Fact]
+    public void Level094_LightThePanelPutTheBatteryInAndPullTheLever()
+    {
+        Play.Start();
+        Play.Level(93, root =>
+        {
+            var controller = Play.Part<Level094Controller>(root, "Controller");
+            var torch = Play.Part<Level094Lighten>(root, "Torch", 0, -3);
+            var panel = Box<Level094Panel>(root, "Panel", -2, 1);
+            var lever = Box<Level94Lever>(root, "Lever", 2, 1);
+            torch.objects = new[] { panel.transform, lever.transform };
+            panel.successRenderer = R(root, "Success");
+            panel.batteryRenderer = R(root, "BatteryPlaced");
+            panel.targetEntity = Play.Item<Entity>(root, "Battery", 0, -1);
+            panel.controller = lever.controller = controller;
+            panel.lighten = torch;
+            lever.leverOnGameObject = Play.Part(root, "LeverOn");
+            lever.leverOnGameObject.SetActive(false);
+            lever.lightenGameObject = torch.gameObject;
+            lever.levelController = root.GetComponent<LevelController>();
+        });
+        Pick("Battery");
+        Play.Drag(Play.In("Torch"), Play.In("Panel").transform.position);
+        Use(0, "Panel");
+        Play.Frames(0.5f);
+        Play.Drag(Play.In("Torch"), Play.In("Lever").transform.position);
+        Play.Tap(Play.In("Lever"));
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(93));
+        Assert.Equal(1, Play.State(94));
+    }
+
+    [Fact]
+    public void Level095_TapTheWheelsInTheCodesOrder()
+    {
+        Play.Start();
+        Play.Level(94, root =>
+        {
+            var controller = Play.Part<Level095Controller>(root, "Controller");
+            controller.validPassword = "3102";
+            controller.controller = root.GetComponent<LevelController>();
+            controller.wheels = new BoxCollider2D[4];
+            for (int i = 0; i < 4; i++)
+            {
+                var wheel = Box<Level095Wheel>(root, "Wheel" + i, i - 1.5f);
+                wheel.charValue = i.ToString();
+                wheel.controller = controller;
+                controller.wheels[i] = wheel.GetComponent<BoxCollider2D>();
+            }
+        });
+        foreach (var c in "3102")
+        {
+            Play.Tap(Play.In("Wheel" + c));
+            Play.Frames(0.3f);
+        }
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(94));
+        Assert.Equal(1, Play.State(95));
+    }
 }
