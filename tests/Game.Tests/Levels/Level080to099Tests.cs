@@ -478,4 +478,117 @@ public class Level080to099Tests
         Assert.Equal(2, Play.State(94));
         Assert.Equal(1, Play.State(95));
     }
+
+    [Fact]
+    public void Level096_TiltTheStandPlaceTheCameraPartAndTypeTheProjectedCode()
+    {
+        Play.Start();
+        Play.Level(95, root =>
+        {
+            var stand = Box<Level096Stand>(root, "Stand", -2, -1);
+            stand.rightBounce = 0;
+            stand.cameraPart = Play.Item<Entity>(root, "CameraPart", 2, -2);
+            stand.cameraPartPlaced = Play.Part(stand.gameObject, "CameraPartPlaced");
+            stand.cameraPartPlaced.SetActive(false);
+            var switcher = Box<Level096Switcher>(root, "Switcher", 2, 2);
+            switcher.stand = stand;
+            switcher.blackMaskRenderer = R(root, "BlackMask");
+            switcher.sign2Renderer = R(root, "Sign2");
+            switcher.sign3Renderer = R(root, "Sign3");
+            switcher.sign5Renderer = R(root, "Sign5");
+            switcher.sign8Renderer = R(root, "Sign8");
+            Keyboard(root, "3825");
+        });
+        Input.acceleration = new Vector3(1, 0, 0);
+        Play.Frames(1.5f);
+        Input.acceleration = Vector3.zero;
+        Assert.True(Play.In("Stand").transform.position.x >= 0);
+        Pick("CameraPart");
+        Use(0, "Stand");
+        Play.Tap(Play.In("Switcher"));
+        Play.Frames(5.5f);
+        Type("Keyboard", "3825");
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(95));
+        Assert.Equal(1, Play.State(96));
+    }
+
+    [Fact]
+    public void Level097_OpenTheConchLoadThePistolAndShootTheLock()
+    {
+        Play.Start();
+        Play.Level(96, root =>
+        {
+            Play.Item<Entity>(root, "Knife", -2, -2);
+            var conch = Box<Level097Conch>(root, "Conch", -1);
+            conch.openedConch = Play.Part(root, "OpenedConch", -1);
+            var bullet = Play.Item<Entity>(conch.openedConch, "Bullet");
+            conch.openedConch.SetActive(false);
+            var pistol = Play.Item<Entity>(root, "Pistol", 2, -2);
+            pistol.combineWith = bullet;
+            pistol.combineResult = Play.Item<Entity>(root, "PistolWithBullet", 0, 20);
+            var lockPart = Box<Level097Lock>(root, "Lock", 1, 2);
+            lockPart.smoke = R(root, "Smoke");
+            lockPart.controller = root.GetComponent<LevelController>();
+        });
+        Pick("Knife");
+        Use(0, "Conch");
+        Pick("OpenedConch/Bullet");
+        Pick("Pistol");
+        Play.Select(2);
+        Play.Select(1);
+        Play.Frames(0.5f);
+        Use(1, "Lock");
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(96));
+        Assert.Equal(1, Play.State(97));
+    }
+
+    [Fact]
+    public void Level098_SlideThePictureTiltTheHammerOutBreakTheBoxAndUnlock()
+    {
+        Play.Start();
+        Play.Level(97, root =>
+        {
+            Box<Level098Picture>(root, "Picture", 0, 1);
+            Play.Item<Entity>(root, "Hammer", 1, 1).gameObject.AddComponent<Level098Hammer>().leftBounce = -1;
+            var box = Box<Level098Box>(root, "Box", 2, -2);
+            box.openedBox = Play.Part(root, "OpenedBox", 2, -2);
+            var key = Play.Item<Entity>(box.openedBox, "Key");
+            box.openedBox.SetActive(false);
+            var lockPart = Box<Level098Lock>(root, "Lock", -2, 2);
+            lockPart.requiredEntity = key;
+            lockPart.levelController = root.GetComponent<LevelController>();
+        });
+        Play.Drag(Play.In("Picture"), Play.In("Picture").transform.position + new Vector3(0, -1.2f, 0));
+        Input.acceleration = new Vector3(-1, 0, 0);
+        Play.Frames(1.5f);
+        Input.acceleration = Vector3.zero;
+        Assert.True(Play.In("Hammer").transform.position.x <= -1);
+        Pick("Hammer");
+        Use(0, "Box");
+        Pick("OpenedBox/Key");
+        Use(0, "Lock");
+        Play.Frames(2.5f);
+        Assert.Equal(2, Play.State(97));
+        Assert.Equal(1, Play.State(98));
+    }
+
+    [Fact]
+    public void Level099_OpenTheMiniDoorAndTypeTheCodeBehindIt()
+    {
+        Play.Start();
+        Play.Level(98, root =>
+        {
+            Box<Level099MiniDoor>(root, "MiniDoor");
+            Keyboard(root, "9073");
+        });
+        Play.Tap(Play.In("MiniDoor"));
+        Play.Frames(2.2f);
+        Assert.False(Play.In("MiniDoor").GetComponent<SpriteRenderer>().enabled);
+        Type("Keyboard", "9073");
+        Play.Frames(1.5f);
+        Assert.Equal(2, Play.State(98));
+        Assert.Equal(1, Play.State(99));
+    }
 }
