@@ -30,19 +30,19 @@ public class Level080to099Tests
     }
 
     // Opens the shared keypad through the level's keyboard part and types the code.
-    static void Type(string part, string code)
+    static void Type(string code)
     {
-        Play.In(part).SendMessage("ShowKeyboard");
+        Play.In("Keyboard").SendMessage("ShowKeyboard");
         foreach (var c in code) Play.Tap("Key" + c);
     }
 
-    static LevelKeyboardController Keyboard(GameObject root, string code)
+    // The level's keyboard part, whose right code opens the room.
+    static void Keyboard(GameObject root, string code)
     {
         var keyboard = Play.Part<LevelKeyboardController>(root, "Keyboard");
         keyboard.validPassword = code;
         keyboard.onValidPasswordEnteredComponent = root.GetComponent<LevelController>();
         keyboard.onValidPasswordEntered = "OpenRoom";
-        return keyboard;
     }
 
     [Fact]
@@ -184,7 +184,7 @@ public class Level080to099Tests
         Play.Frames(2.5f);
         Pick("Hammer");
         Use(0, "Box");
-        Type("Keyboard", "4719");
+        Type("4719");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(83));
         Assert.Equal(1, Play.State(84));
@@ -296,7 +296,7 @@ public class Level080to099Tests
             Use(i, "Projector");
             Play.Frames(3.2f);
         }
-        Type("Keyboard", "615");
+        Type("615");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(87));
         Assert.Equal(1, Play.State(88));
@@ -507,7 +507,7 @@ public class Level080to099Tests
         Use(0, "Stand");
         Play.Tap(Play.In("Switcher"));
         Play.Frames(5.5f);
-        Type("Keyboard", "3825");
+        Type("3825");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(95));
         Assert.Equal(1, Play.State(96));
@@ -586,7 +586,7 @@ public class Level080to099Tests
         Play.Tap(Play.In("MiniDoor"));
         Play.Frames(2.2f);
         Assert.False(Play.In("MiniDoor").GetComponent<SpriteRenderer>().enabled);
-        Type("Keyboard", "9073");
+        Type("9073");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(98));
         Assert.Equal(1, Play.State(99));
