@@ -19,6 +19,7 @@ public static class Play
         EngineHost.Rethrow = true;
         EngineHost.Output = Said.Add;
         Said.Clear();
+        Input.acceleration = Vector3.zero;
         PlayerPrefs.FilePath = prefsFile;
         if (prefsFile == null) PlayerPrefs.DeleteAll();
         if (agreed) PlayerPrefs.SetInt("PrivacyPolicy.UserAgree", 1);
