@@ -21,10 +21,9 @@ public class Level016Froze : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 	// Update is called once per frame
 	void Update()
 	{
-		// The timer runs every frame from start, whether or not the object is touched. Once
-		// unfreezeTime is reached it acts a single time: it disables the collider and fades to
-		// 0.55 alpha over 1 s.
-		timer += Time.deltaTime;
+		// The timer runs only while the object is touched. Once unfreezeTime is reached it acts a
+		// single time: it disables the collider and fades to 0.55 alpha over 1 s.
+		if (touched) timer += Time.deltaTime;
 		if(timer >= unfreezeTime)
         {
 			enabled = false;

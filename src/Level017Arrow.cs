@@ -14,8 +14,7 @@ public class Level017Arrow : MonoBehaviour, IPointerClickHandler
     void Start()
     {
         audioManager = GameObject.Find("GameManager").GetComponent<AudioManager>();
-        // localRotation is a quaternion, so .z here is its z component, not an angle in degrees.
-        zRotation = transform.localRotation.z;
+        zRotation = Mathf.Round(transform.localEulerAngles.z);
         collider = gameObject.GetComponent<Collider2D>();
         onRotationComplete = OnRotationComplete;
     }
