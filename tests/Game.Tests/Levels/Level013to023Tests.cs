@@ -170,4 +170,68 @@ public class Level013to023Tests
             for (int i = 0; i < taps; i++) { Play.Tap(Play.In(arrow)); Play.Frames(0.4f); }
         Done(16);
     }
+
+    [Fact]
+    public void Level018_BurnAndBreakTheDoorsArmTheLockAndBlowItUp()
+    {
+        Play.Start();
+        Play.Level(17, root =>
+        {
+            var normal = Play.Part<Level018NormalDoor>(root, "NormalDoor");
+            var hot = Play.Part<Level018HotDoor>(root, "HotDoor");
+            hot.gameObject.AddComponent<BoxCollider2D>();
+            hot.gameObject.SetActive(false);
+            (normal.autogen, normal.hotDoor, normal.autogenAnimator) = (Play.Item<Entity>(root, "Autogen", 1, 1), hot.gameObject, Play.Part<Animator>(root, "AutogenView"));
+            (hot.requiredEntity, hot.animator) = (Play.Item<Entity>(root, "Hammer", 2, 1), hot.gameObject.AddComponent<Animator>());
+            hot.carpetScript = Play.Part<Level002Carpet>(root, "Carpet");
+            (hot.carpetScript.enabled, hot.carpetScript.leftBounce, hot.carpetScript.rightBounce) = (false, -3, 3);
+            var doorLock = Play.Part<Level018Lock>(root, "Lock");
+            (doorLock.detonator, doorLock.tnt) = (Play.Item<Entity>(root, "DetonatorItem", -1, 1), Play.Item<Entity>(root, "Tnt", 0, -1));
+            (doorLock.detonatorAnimator, doorLock.tntAnimator) = (Play.Part<Animator>(doorLock.gameObject, "DetonatorView"), Play.Part<Animator>(doorLock.gameObject, "TntView"));
+            var detonator = Play.Part<Level018Detonator>(root, "Detonator");
+            detonator.gameObject.AddComponent<BoxCollider2D>();
+            (detonator.doorLock, detonator.controller, detonator.explosion) = (doorLock, root.GetComponent<LevelController>(), Play.Part<Animator>(root, "Explosion").gameObject);
+            GameObject View(string name) => Play.Part(detonator.gameObject, name);
+            (detonator.handler, detonator.wireBefore, detonator.wireAfter, detonator.house) = (View("Handler"), View("WireBefore"), View("WireAfter"), View("House"));
+            (detonator.tnt01, detonator.tnt02, detonator.lockBefore, detonator.lockAfter) = (View("Tnt01"), View("Tnt02"), View("LockBefore"), View("LockAfter"));
+        });
+        Use("Autogen", "NormalDoor");
+        Play.Frames(3.2f);
+        Use("Hammer", "HotDoor");
+        Play.Frames(2.2f);
+        Play.Drag(Play.In("Carpet"), new Vector3(2, 1, 0)); // the carpet hid the TNT
+        Use("DetonatorItem", "Lock");
+        Use("Tnt", "Lock");
+        Play.Tap(Play.In("Detonator"));
+        Play.Frames(1.2f);
+        Done(17);
+    }
+
+    [Fact]
+    public void Level019_StopEachRollerAtItsHolder()
+    {
+        Play.Start();
+        Play.Level(18, root =>
+        {
+            var controller = root.AddComponent<Level019Controller>();
+            (Level019Lever, Transform, Transform) Side(string side, float x)
+            {
+                var lever = Play.Part<Level019Lever>(root, "Lever" + side, x, -2);
+                lever.gameObject.AddComponent<SpriteRenderer>();
+                lever.controller = controller;
+                var pillar = Play.Part<Level019PillarController>(root, "Pillar" + side, x);
+                (pillar.lever, pillar.roller) = (lever, Play.Part(root, "Roller" + side, x));
+                return (lever, pillar.roller.transform, Play.Part(root, "Holder" + side, x, 1.5f).transform);
+            }
+            (controller.leverLeft, controller.rollerLeft, controller.holderLeft) = Side("Left", -1);
+            (controller.leverRight, controller.rollerRight, controller.holderRight) = Side("Right", 1);
+        });
+        foreach (var side in new[] { "Left", "Right" })
+        {
+            Play.Tap(Play.In("Lever" + side));
+            Play.Frames(0.15f);
+            Play.Tap(Play.In("Lever" + side));
+        }
+        Done(18);
+    }
 }
