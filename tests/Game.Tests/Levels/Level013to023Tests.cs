@@ -15,7 +15,7 @@ public class Level013to023Tests
     // A keypad object as the levels' prefabs have it: a tap shows the shared keypad, the code opens the room.
     static void Keypad(GameObject root, string code)
     {
-        var safe = Play.Part(root, "Safe");
+        var safe = Play.Part(root, "Keypad");
         var keys = safe.AddComponent<LevelKeyboardController>();
         var pad = safe.AddComponent<Level013Keyboard>();
         keys.validPassword = code;
@@ -26,17 +26,22 @@ public class Level013to023Tests
 
     static void Type(string code)
     {
-        Play.Tap(Play.In("Safe"));
+        Play.Tap(Play.In("Keypad"));
         foreach (var c in code) Play.Tap("Key" + c);
     }
 
     // Picks the item up, selects its cell and taps the target with it.
     static void Use(string item, string target)
     {
+        Pick(item);
+        Play.Tap(Play.In(target));
+    }
+
+    static void Pick(string item)
+    {
         var entity = Play.In(item).GetComponent<Entity>();
         Play.Tap(entity.gameObject);
         Play.Tap(GameManager.Instance.GetInventoryController().cells.Find(c => c.GetEntity() == entity).gameObject);
-        Play.Tap(Play.In(target));
     }
 
     static Animator Anim(string path) => Play.In(path).GetComponent<Animator>();
@@ -233,5 +238,120 @@ public class Level013to023Tests
             Play.Tap(Play.In("Lever" + side));
         }
         Done(18);
+    }
+
+    [Fact]
+    public void Level020_InsertTheDiskPrintThePasswordAndTypeIt()
+    {
+        Play.Start();
+        Play.Level(19, root =>
+        {
+            var table = Play.Part<Level020Table>(root, "Table");
+            table.gameObject.AddComponent<BoxCollider2D>();
+            var disk = Play.Item<Entity>(root, "Disk", 1, 0);
+            var paper = Play.Item<Entity>(root, "Paper", 2, 0);
+            (table.disk, table.paper) = (disk.GetComponent<Collider2D>(), paper.GetComponent<Collider2D>());
+            table.disk.enabled = table.paper.enabled = false;
+            var screen = Play.Part<SpriteRenderer>(root, "Screen");
+            screen.color = new Color(1, 1, 1, 0);
+            screen.gameObject.SetActive(false);
+            var computer = Play.Part<Level020Computer>(root, "Computer");
+            (computer.requiredEntity, computer.diskViewAnimator, computer.screenPassword) = (disk, Play.Part<Animator>(root, "DiskView"), screen.gameObject);
+            var printer = Play.Part<Level20Printer>(root, "Printer");
+            (printer.requiredEntity, printer.screenPassword, printer.light) = (paper, screen.gameObject, Play.Part(printer.gameObject, "Light"));
+            printer.paperWithNumber = Play.Part(printer.gameObject, "PaperWithNumber");
+            printer.paperWithNumber.SetActive(false);
+            Keypad(root, "1379");
+        });
+        Play.Tap(Play.In("Table"));
+        Play.Frames(0.6f);
+        Use("Disk", "Computer");
+        Play.Frames(1.6f);
+        Use("Paper", "Printer");
+        Play.Tap(Play.In("Printer"));
+        Play.Frames(1.2f);
+        Assert.Equal(-0.186f, Play.In("Printer/PaperWithNumber").transform.localPosition.y, 3);
+        Type("1379");
+        Done(19);
+    }
+
+    [Fact]
+    public void Level021_PlaceTheTntAndFocusTheSunWithTheLoupe()
+    {
+        Play.Start();
+        Play.Level(20, root =>
+        {
+            var light = Play.Part<Level021Light>(root, "Light");
+            var collider = light.gameObject.AddComponent<BoxCollider2D>();
+            collider.enabled = false;
+            var planks = Play.Part<Level021Planks>(root, "Planks");
+            (planks.requiredEntity, planks.tntViewAnimator, planks.collider) = (Play.Item<Entity>(root, "Tnt", 1, 1), Play.Part<Animator>(root, "TntView"), collider);
+            GameObject View(string name, bool active = true) { var go = Play.Part(light.gameObject, name); go.SetActive(active); return go; }
+            (light.controller, light.targetEntity, light.requiredPoint) = (root.GetComponent<LevelController>(), Play.Item<Entity>(root, "Loupe", -1, 1), View("Point").transform);
+            light.requiredPoint.localPosition = new Vector3(1, 0.5f, 0);
+            (light.loupeView, light.tntViewFire, light.explosion, light.tntView) = (View("LoupeView", false), View("Fire", false), View("Explosion", false), View("TntView"));
+            light.explosion.AddComponent<Animator>();
+            (light.planks01, light.planks02, light.brokenPlanks01, light.brokenPlanks02) = (View("Planks01"), View("Planks02"), View("Broken01", false), View("Broken02", false));
+            (light.house, light.focusedLight) = (View("House"), View("FocusedLight").AddComponent<SpriteRenderer>());
+        });
+        Use("Tnt", "Planks");
+        Pick("Loupe");
+        Play.Drag(Play.In("Light"), Play.In("Light/Point").transform.position);
+        Play.Frames(3.5f);
+        Assert.True(Play.In("Light/Broken01").activeSelf);
+        Done(20);
+    }
+
+    [Fact]
+    public void Level022_FindTheSymbolsWithTheAntennaAndTypeThem()
+    {
+        Play.Start();
+        Play.Level(21, root =>
+        {
+            var antenna = Play.Part<Level022Anthen>(root, "Antenna");
+            antenna.controller = root.GetComponent<LevelController>();
+            antenna.signalSound = antenna.gameObject.AddComponent<AudioSource>();
+            antenna.symbolPoints = new[] { Play.Part(root, "Point0", -2, 2).transform, Play.Part(root, "Point1", 2, 1).transform };
+            antenna.symbols = new[] { Play.Part<SpriteRenderer>(root, "Symbol0"), Play.Part<SpriteRenderer>(root, "Symbol1") };
+            Keypad(root, "86");
+        });
+        for (int i = 0; i < 2; i++)
+        {
+            Play.Drag(Play.In("Antenna"), Play.In("Point" + i).transform.position);
+            Assert.Equal(1, Play.In("Symbol" + i).GetComponent<SpriteRenderer>().color.a, 3);
+            Play.Frames(0.4f);
+        }
+        Type("86");
+        Done(21);
+    }
+
+    [Fact]
+    public void Level023_HitTheCeilingWithTheAxeAndShakeThePhone()
+    {
+        Play.Start();
+        Input.acceleration = new Vector3(0, -1, 0);
+        Play.Level(22, root =>
+        {
+            var axe = Play.Part<Level023Axe>(root, "AxeView");
+            var ceil = Play.Part<Level023Ceil>(root, "Ceil");
+            (ceil.requiredEntity, ceil.axeViewAnimator) = (Play.Item<Entity>(root, "Axe", 1, 1), axe.gameObject.AddComponent<Animator>());
+            (axe.openedCeil, axe.turel) = (Play.Part(root, "OpenedCeil"), Play.Part(root, "Turel"));
+            axe.openedCeil.SetActive(false);
+            axe.turel.AddComponent<Animator>();
+            axe.turel.AddComponent<RoomController>().levelController = root.GetComponent<LevelController>();
+        });
+        Use("Axe", "Ceil");
+        Assert.True(Play.In("AxeView").GetComponent<Animator>().GetTrigger("Hit"));
+        Play.In("AxeView").SendMessage("OnCeilHit"); // the hit animation's event
+        var turel = Play.In("Turel");
+        for (int i = 0; i < 200 && !turel.GetComponent<Animator>().GetTrigger("Show"); i++)
+        {
+            Input.acceleration = new Vector3(i % 2 == 0 ? 0.2f : -0.2f, -1, 0);
+            Play.Frames(0.3f);
+        }
+        Assert.True(turel.GetComponent<Animator>().GetTrigger("Show"));
+        Input.acceleration = Vector3.zero;
+        turel.SendMessage("SetDoorsOpened"); // the turret's show animation ends by opening the room
+        Done(22);
     }
 }
