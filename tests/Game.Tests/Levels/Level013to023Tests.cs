@@ -140,6 +140,7 @@ public class Level013to023Tests
             cube.unfreezeTime = 1;
         });
         var cube = Play.In("IceCube");
+        Play.Frames(1.2f);
         Assert.True(cube.GetComponent<Collider2D>().enabled); // untouched, it stays frozen
         var press = new PointerEventData(null);
         ExecuteEvents.Execute(cube, press, ExecuteEvents.pointerDownHandler);
