@@ -100,7 +100,8 @@ public class Level013to023Tests
             foreach (var side in new[] { "Left", "Right" })
             {
                 var end = Play.Part<Level015TapOnWire>(root, "WireEnd" + side);
-                (end.requiredEntity, end.tapeAnimator, end.position, end.wireController, end.controller) = (roll, animator, side, wire, level);
+                (end.requiredEntity, end.tapeAnimator, end.position) = (roll, animator, side);
+                (end.wireController, end.controller) = (wire, level);
             }
             var button = Play.Part<Level015Button>(root, "Button");
             button.gameObject.AddComponent<SpriteRenderer>();
