@@ -14,7 +14,7 @@ public class Level017Arrow : MonoBehaviour, IPointerClickHandler
     void Start()
     {
         audioManager = GameObject.Find("GameManager").GetComponent<AudioManager>();
-        zRotation = Mathf.Round(transform.localEulerAngles.z);
+        zRotation = transform.localEulerAngles.z;
         collider = gameObject.GetComponent<Collider2D>();
         onRotationComplete = OnRotationComplete;
     }

@@ -316,7 +316,10 @@ namespace UnityEngine
         [NonSerialized] internal Transform parentValue;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        Quaternion rotationValue = Quaternion.identity;
+        Vector3? eulerHint;
+
+        public Quaternion localRotation { get => rotationValue; set { rotationValue = value; eulerHint = null; } }
         public Vector3 localScale = Vector3.one;
 
         public Transform parent { get => parentValue; set => SetParent(value, true); }
@@ -356,7 +359,12 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        // Angles set in degrees read back as they were set (within 0-360), as Unity keeps them.
+        public Vector3 localEulerAngles
+        {
+            get => eulerHint is Vector3 e ? new Vector3(Mathf.Repeat(e.x, 360), Mathf.Repeat(e.y, 360), Mathf.Repeat(e.z, 360)) : rotationValue.eulerAngles;
+            set { rotationValue = Quaternion.Euler(value); eulerHint = value; }
+        }
         public Vector3 lossyScale => parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale);
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;

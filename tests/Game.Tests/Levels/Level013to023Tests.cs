@@ -168,7 +168,7 @@ public class Level013to023Tests
             {
                 var arrow = Play.Part<Level017Arrow>(root, "Arrow" + i);
                 arrow.gameObject.AddComponent<BoxCollider2D>();
-                arrow.transform.localRotation = Quaternion.Euler(0, 0, angle);
+                arrow.transform.localEulerAngles = new Vector3(0, 0, angle);
                 (arrow.validRotation, arrow.controller) = (-60, controller);
                 return arrow;
             }).ToArray();
