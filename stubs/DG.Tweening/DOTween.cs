@@ -10,7 +10,6 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InSine, OutSine, InOutSine, InExpo, OutExpo, InOutExpo, InOutCirc, InBack, OutBack, OutElastic }
-    public enum LoopType { Restart, Yoyo }
     public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
 
     public class Tween
@@ -19,10 +18,9 @@ namespace DG.Tweening
         internal float duration, delay;
         internal Ease ease = Ease.OutQuad;
         internal int loops = 1;
-        internal LoopType loopType;
         internal Func<Action<float>> setup;
         internal TweenCallback onStart, onComplete;
-        internal bool killed, nested;
+        internal bool killed;
         Action<float> apply;
         bool started;
         float elapsed;
@@ -45,10 +43,8 @@ namespace DG.Tweening
             float t = duration <= 0 ? 1 : (time - delay) / duration;
             bool end = loops >= 0 && t >= loops;
             if (end) t = loops;
-            int loop = (int)Math.Floor(t);
-            float p = t - loop;
-            if (end || (p == 0 && loop > 0)) { p = 1; loop--; }
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) p = 1 - p;
+            float p = t - (float)Math.Floor(t);
+            if (end || (p == 0 && t > 0)) p = 1;
             apply?.Invoke(Easing.Apply(ease, p));
             return end;
         }
@@ -78,8 +74,6 @@ namespace DG.Tweening
             Goto(FullDuration);
             Finish();
         }
-
-        public bool IsActive() => !killed;
     }
 
     public class Tweener : Tween { }
@@ -87,22 +81,16 @@ namespace DG.Tweening
     public sealed class Sequence : Tween
     {
         readonly List<(float at, Tween tween)> items = new List<(float, Tween)>();
-        readonly List<(float at, TweenCallback callback)> callbacks = new List<(float, TweenCallback)>();
-        float lastAt, done = -1;
 
         internal Sequence() { ease = Ease.Linear; }
 
         public Sequence Append(Tween t) => Insert(duration, t);
-        public Sequence Join(Tween t) => Insert(lastAt, t);
         public Sequence AppendInterval(float interval) { duration += interval; return this; }
-        public Sequence AppendCallback(TweenCallback callback) { callbacks.Add((duration, callback)); return this; }
 
         public Sequence Insert(float at, Tween t)
         {
-            t.nested = true;
             DOTween.active.Remove(t);
             items.Add((at, t));
-            lastAt = at;
             duration = Math.Max(duration, at + t.FullDuration);
             return this;
         }
@@ -114,10 +102,7 @@ namespace DG.Tweening
             bool end = loops >= 0 && local >= duration * loops;
             if (!end && duration > 0) local %= duration;
             else if (end) local = duration;
-            if (local < done) done = -1;
             foreach (var (at, t) in items.ToArray()) if (local >= at) t.Goto(local - at);
-            foreach (var (at, cb) in callbacks.ToArray()) if (at <= local && at > done) cb();
-            done = local;
             return end;
         }
     }
@@ -181,7 +166,7 @@ namespace DG.Tweening
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetEase<T>(this T t, Ease ease, float overshoot = 1.70158f) where T : Tween { t.ease = ease; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
+        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
     }
 
     public static class ShortcutExtensions

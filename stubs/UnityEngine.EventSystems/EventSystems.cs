@@ -13,10 +13,7 @@ namespace UnityEngine.EventSystems
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
-    public class EventSystem : MonoBehaviour
-    {
-        public static EventSystem current => FindObjectOfType<EventSystem>();
-    }
+    public class EventSystem : MonoBehaviour { }
 
     public class BaseEventData
     {

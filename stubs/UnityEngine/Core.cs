@@ -22,7 +22,6 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object u ? this == u : o == null && !Alive(this);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name;
-        public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
 
         public static void Destroy(Object obj, float t = 0f)
         {
@@ -30,8 +29,6 @@ namespace UnityEngine
             if (t > 0) EngineHost.Schedule(Time.time + t, () => Destroy(obj));
             else EngineHost.pendingDestroy.Add(obj);
         }
-
-        public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj);
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
@@ -138,11 +135,7 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
             EngineHost.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
-
-        public static void DontDestroyOnLoad(Object target) { }
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -231,15 +224,11 @@ namespace UnityEngine
             return default;
         }
 
-        public bool CompareTag(string t) => tag == t;
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             foreach (var mb in components.OfType<MonoBehaviour>().ToArray())
                 EngineHost.Call(mb, methodName, value);
         }
-
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         public static GameObject Find(string name)
         {
@@ -257,8 +246,6 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             EngineHost.scene.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
     }
 
     public class Component : Object
@@ -274,8 +261,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
-        public bool CompareTag(string t) => owner.tag == t;
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => owner.SendMessage(methodName, value, options);
+        public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -304,11 +290,7 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, started, enableCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in EngineHost.coroutines) if (c.owner == this && c.stack.Contains(routine)) c.done = true; }
-        public void StopAllCoroutines() => EngineHost.StopCoroutines(this);
         public void Invoke(string methodName, float time) => EngineHost.Schedule(Time.time + time, () => { if (this != null) EngineHost.Call(this, methodName, null); });
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -393,8 +375,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => parentValue?.children.IndexOf(this) ?? 0;
-        public void SetAsLastSibling() { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Add(this); } }
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         internal IEnumerable<Transform> SelfAndDescendants()
@@ -405,9 +385,6 @@ namespace UnityEngine
         }
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector2 sizeDelta;
-    }
+    public class RectTransform : Transform { }
+
 }

@@ -134,13 +134,10 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public Rect rect = new Rect(0, 0, 1, 1);
         public Matrix4x4 projectionMatrix;
 
-        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 
         public float aspect => (float)Screen.width / Screen.height;
 
@@ -244,13 +241,6 @@ namespace UnityEngine
             if (!mute && clip != null) EngineHost.Print("sound: " + clip.name);
         }
 
-        public void PlayDelayed(float delay) => EngineHost.Schedule(Time.time + delay, () => { if (this != null) Play(); });
-
-        public void PlayOneShot(AudioClip one, float volumeScale = 1f)
-        {
-            if (!mute && one != null) EngineHost.Print("sound: " + one.name);
-        }
-
         public void Stop() => playing = -1f;
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
@@ -282,12 +272,9 @@ namespace UnityEngine
             EngineHost.Print($"animation: {this.name} {name}");
         }
 
-        public void ResetTrigger(string name) => parameters.Remove(name);
         public bool GetTrigger(string name) => parameters.TryGetValue(name, out var v) && v is true;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is true;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public void SetFloat(string name, float value) => parameters[name] = value;
     }
 
     public struct LayerMask

@@ -8,7 +8,6 @@ namespace UnityEngine
     public abstract class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
 
         public bool OverlapPoint(Vector2 point) => enabled && Contains(transform.InverseTransformPoint(point));
         internal abstract bool Contains(Vector2 local);
@@ -19,7 +18,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
 
         internal override bool Contains(Vector2 p) => Math.Abs(p.x - offset.x) <= size.x / 2 && Math.Abs(p.y - offset.y) <= size.y / 2;
 

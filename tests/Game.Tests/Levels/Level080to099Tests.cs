@@ -233,7 +233,7 @@ public class Level080to099Tests
             ball.controller = root.GetComponent<LevelController>();
             Play.Part<Level086HorisontalPlatform>(root, "HorisontalPlatform").gameObject.AddComponent<BoxCollider2D>();
             Play.Part<Level086VerticalPlatform>(root, "VerticalPlatform").gameObject.AddComponent<BoxCollider2D>();
-            Play.Part<CircleCollider2D>(root, "Hole", 2, -2).isTrigger = true;
+            Play.Part<CircleCollider2D>(root, "Hole", 2, -2);
         });
         Input.acceleration = new Vector3(0.5f, -1, 0);
         Play.Frames(1f);
@@ -356,7 +356,7 @@ public class Level080to099Tests
                 controller.points[i].controller = controller;
             }
             Box<Level091Back>(root, "Back", 0, -3).points = controller.points;
-            Play.Part<Level091Radar>(root, "Radar").gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+            Play.Part<Level091Radar>(root, "Radar").gameObject.AddComponent<CircleCollider2D>();
         });
         Play.In("Radar").SendMessage("Rotate");
         for (int i = 0; i < 3; i++)
