@@ -294,6 +294,31 @@ public class Level049to060Tests
     }
 
     [Fact]
+    public void Level057_TheMageIsBeatenWithFiveInARow()
+    {
+        Play.Start();
+        Play.Level(56, root =>
+        {
+            var board = Play.Part<Level057Controller>(root, "Board");
+            board.transform.localScale = Vector3.zero;
+            for (int i = 0; i < 25; i++)
+                Play.Part<SpriteRenderer>(board.gameObject, "Cell" + i, i % 5, -(i / 5)).gameObject.AddComponent<Level057Cell>().controller = board;
+            var mage = board.mage = Sprite(root, "Mage").gameObject.AddComponent<Level057Mage>();
+            mage.funnyMage = Play.Part<SpriteRenderer>(root, "FunnyMage");
+            mage.gameController = board;
+            mage.controller = root.GetComponent<LevelController>();
+        });
+        Play.Tap(Play.In("Mage"));
+        Play.Frames(1.1f);
+        // The computer answers at random once the column of the last mark is full; a fixed seed
+        // makes its answers, and so this winning line, the same on each run.
+        Random.InitState(1);
+        foreach (var cell in new[] { 23, 21, 3, 0, 17, 16, 20, 10, 18, 15, 19 })
+            Play.Tap(Play.In("Board/Cell" + cell));
+        Opened(56, 3.5f);
+    }
+
+    [Fact]
     public void Level058_ShakingDropsTheHeadAndItsKeyOpensTheLock()
     {
         Play.Start();
