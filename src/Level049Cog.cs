@@ -11,12 +11,6 @@ public class Level049Cog : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
     private Vector3 touchPosition;
     private Vector3 targetPosition;
 
-    private void Start() {
-
-        targetPosition = new Vector3();
-
-    }
-
     public void OnBeginDrag(PointerEventData eventData) {
 
         touchPosition = Camera.main.ScreenToWorldPoint(eventData.position);
