@@ -48,8 +48,8 @@ public class Level061to079Tests
         foreach (var c in code) Play.Tap("Key" + c);
     }
 
-    [Fact]
-    public void Level061_OpensTheBoxAndMovesTheTokenToTheEndOfTheChain()
+    // Level 61's box with a chain of three cells holding and requiring the given values.
+    static void Level061(params (V value, V required)[] chain)
     {
         Play.Start();
         Play.Level(60, root =>
@@ -61,7 +61,7 @@ public class Level061to079Tests
             game.boxOpened.SetActive(false);
             game.miniGameFieldTransform = Play.Part(root, "Field").transform;
             Level061Cell last = null;
-            foreach (var (value, required) in new[] { (V.POSITIVE, V.NONE), (V.NONE, V.NONE), (V.NONE, V.POSITIVE) })
+            foreach (var (value, required) in chain)
             {
                 var cell = Drawn<Level061Cell>(game.miniGameFieldTransform.gameObject, "Cell" + game.miniGameFieldTransform.childCount, true);
                 (cell.controller, cell.currentValue, cell.requiredValue, cell.previousCell) = (game, value, required, last);
@@ -73,9 +73,24 @@ public class Level061to079Tests
         box.SendMessage("OpenBox");
         box.SendMessage("ShowMiniGame");
         Play.Frames(1.2f);
+    }
+
+    [Fact]
+    public void Level061_OpensTheBoxAndMovesTheTokenToTheEndOfTheChain()
+    {
+        Level061((V.POSITIVE, V.NONE), (V.NONE, V.NONE), (V.NONE, V.POSITIVE));
         Play.Tap(Play.In("Field/Cell0"));
         Play.Tap(Play.In("Field/Cell2"));
         Opened(60);
+    }
+
+    [Fact]
+    public void Level061_AChainWrongOnlyAtItsTailStaysClosed()
+    {
+        Level061((V.NONE, V.NONE), (V.NONE, V.NONE), (V.NONE, V.POSITIVE));
+        Play.Tap(Play.In("Field/Cell1"));
+        Play.Frames(3.5f);
+        Assert.NotEqual(2, Play.State(60));
     }
 
     [Fact]
