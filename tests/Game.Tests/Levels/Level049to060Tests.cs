@@ -293,8 +293,7 @@ public class Level049to060Tests
         Opened(55, 4f);
     }
 
-    [Fact]
-    public void Level057_TheMageIsBeatenWithFiveInARow()
+    static Level057Controller Level057()
     {
         Play.Start();
         Play.Level(56, root =>
@@ -308,6 +307,23 @@ public class Level049to060Tests
             mage.gameController = board;
             mage.controller = root.GetComponent<LevelController>();
         });
+        return Play.In("Board").GetComponent<Level057Controller>();
+    }
+
+    [Fact]
+    public void Level057_FourInALineIsNoWin()
+    {
+        var board = Level057();
+        for (int i = 0; i < 4; i++) board.cells[i].ChangeType(Level057Controller.CellType.X, false);
+        board.CheckCombination(board.cells[3]);
+        Play.Frames(3.5f);
+        Assert.NotEqual(2, Play.State(56));
+    }
+
+    [Fact]
+    public void Level057_TheMageIsBeatenWithFiveInARow()
+    {
+        Level057();
         Play.Tap(Play.In("Mage"));
         Play.Frames(1.1f);
         // The computer answers at random once the column of the last mark is full; a fixed seed
