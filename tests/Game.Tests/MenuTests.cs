@@ -227,20 +227,20 @@ public class MenuTests
             {
                 using var client = await listener.AcceptTcpClientAsync();
                 var stream = client.GetStream();
-                await stream.ReadAsync(new byte[4096]);
+                await new StreamReader(stream).ReadLineAsync();
                 var body = "<p>Last updated: 01.06.2030</p>";
                 await stream.WriteAsync(Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Length: {body.Length}\r\nConnection: close\r\n\r\n{body}"));
             }
         });
         var prefs = Path.GetTempFileName();
         Play.Start(agreed: false, prefsFile: prefs);
-        for (int i = 0; i < 10; i++) { Play.Frames(0.1f); Task.Delay(50).Wait(); }
+        for (int i = 0; i < 10; i++) { Play.Frames(0.1f); System.Threading.Thread.Sleep(50); }
         Assert.Equal("25.05.2018", PlayerPrefs.GetString("PrivacyPolicy.LocalVersionDate"));
         Assert.Equal(0, PlayerPrefs.GetInt("PrivacyPolicy.Updated"));
 
         File.WriteAllText(prefs, "");
         Play.Start(agreed: false, prefsFile: prefs, privacyUrl: $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/");
-        for (int i = 0; i < 100 && PlayerPrefs.GetInt("PrivacyPolicy.Updated") == 0; i++) { Play.Frames(0.1f); Task.Delay(20).Wait(); }
+        for (int i = 0; i < 100 && PlayerPrefs.GetInt("PrivacyPolicy.Updated") == 0; i++) { Play.Frames(0.1f); System.Threading.Thread.Sleep(20); }
         Assert.Equal(1, PlayerPrefs.GetInt("PrivacyPolicy.Updated"));
         Play.Find("PrivacyPolicyDialog").SendMessage("Agree");
 
