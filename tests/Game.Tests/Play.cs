@@ -85,6 +85,23 @@ public static class Play
 
     public static T Part<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Component => Part(parent, name, x, y).AddComponent<T>();
 
+    // A level's keypad lock, as prefabs wire it: the right code on the shared keypad reaches
+    // LevelController.OpenRoom.
+    public static void KeypadLock(GameObject root, string code)
+    {
+        var keys = Part<LevelKeyboardController>(root, "KeypadLock");
+        keys.validPassword = code;
+        keys.onValidPasswordEnteredComponent = root.GetComponent<LevelController>();
+        keys.onValidPasswordEntered = "OpenRoom";
+    }
+
+    // Opens the level's keypad lock and types the code on the shared keypad.
+    public static void EnterCode(string code)
+    {
+        In("KeypadLock").SendMessage("ShowKeyboard");
+        foreach (var c in code) Tap("Key" + c);
+    }
+
     // An item of a level being built: a blank sprite with a collider, taken into the inventory on a tap.
     public static T Item<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Entity
     {

@@ -29,22 +29,6 @@ public class Level080to099Tests
         Play.Tap(Play.In(part));
     }
 
-    // Opens the shared keypad through the level's keyboard part and types the code.
-    static void Type(string code)
-    {
-        Play.In("Keyboard").SendMessage("ShowKeyboard");
-        foreach (var c in code) Play.Tap("Key" + c);
-    }
-
-    // The level's keyboard part, whose right code opens the room.
-    static void Keyboard(GameObject root, string code)
-    {
-        var keyboard = Play.Part<LevelKeyboardController>(root, "Keyboard");
-        keyboard.validPassword = code;
-        keyboard.onValidPasswordEnteredComponent = root.GetComponent<LevelController>();
-        keyboard.onValidPasswordEntered = "OpenRoom";
-    }
-
     [Fact]
     public void Level080_FreezeTheMonsterAndBreakItWithTheAxeTwice()
     {
@@ -178,13 +162,13 @@ public class Level080to099Tests
             box.gameObject.SetActive(false);
             box.openedBox.SetActive(false);
             box.card.SetActive(false);
-            Keyboard(root, "4719");
+            Play.KeypadLock(root, "4719");
         });
         Play.Drag(Play.In("Chain"), new Vector3(0, 0, 0));
         Play.Frames(2.5f);
         Pick("Hammer");
         Use(0, "Box");
-        Type("4719");
+        Play.EnterCode("4719");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(83));
         Assert.Equal(1, Play.State(84));
@@ -288,7 +272,7 @@ public class Level080to099Tests
             projector.sign01 = R(root, "Sign1");
             projector.sign02 = R(root, "Sign2");
             projector.light = R(root, "Light");
-            Keyboard(root, "615");
+            Play.KeypadLock(root, "615");
         });
         for (int i = 0; i < 3; i++)
         {
@@ -296,7 +280,7 @@ public class Level080to099Tests
             Use(i, "Projector");
             Play.Frames(3.2f);
         }
-        Type("615");
+        Play.EnterCode("615");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(87));
         Assert.Equal(1, Play.State(88));
@@ -497,7 +481,7 @@ public class Level080to099Tests
             switcher.sign3Renderer = R(root, "Sign3");
             switcher.sign5Renderer = R(root, "Sign5");
             switcher.sign8Renderer = R(root, "Sign8");
-            Keyboard(root, "3825");
+            Play.KeypadLock(root, "3825");
         });
         Input.acceleration = new Vector3(1, 0, 0);
         Play.Frames(1.5f);
@@ -507,7 +491,7 @@ public class Level080to099Tests
         Use(0, "Stand");
         Play.Tap(Play.In("Switcher"));
         Play.Frames(5.5f);
-        Type("3825");
+        Play.EnterCode("3825");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(95));
         Assert.Equal(1, Play.State(96));
@@ -581,12 +565,12 @@ public class Level080to099Tests
         Play.Level(98, root =>
         {
             Box<Level099MiniDoor>(root, "MiniDoor");
-            Keyboard(root, "9073");
+            Play.KeypadLock(root, "9073");
         });
         Play.Tap(Play.In("MiniDoor"));
         Play.Frames(2.2f);
         Assert.False(Play.In("MiniDoor").GetComponent<SpriteRenderer>().enabled);
-        Type("9073");
+        Play.EnterCode("9073");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(98));
         Assert.Equal(1, Play.State(99));

@@ -46,21 +46,6 @@ public class Level100to114Tests
         return c;
     }
 
-    // The room's keypad lock: the right code reaches LevelController.OpenRoom.
-    static void KeypadLock(GameObject root, string code)
-    {
-        var keys = Play.Part<LevelKeyboardController>(root, "Lock");
-        keys.validPassword = code;
-        keys.onValidPasswordEnteredComponent = root.GetComponent<LevelController>();
-        keys.onValidPasswordEntered = "OpenRoom";
-    }
-
-    static void EnterCode(string code)
-    {
-        Play.In("Lock").SendMessage("ShowKeyboard");
-        foreach (var c in code) Play.Tap("Key" + c);
-    }
-
     [Fact]
     public void Level100_TurnTheLeverRoundFourTimes()
     {
@@ -261,11 +246,11 @@ public class Level100to114Tests
             var tip = With(Play.Part<Level107Tip>(root, "Tip", 4, 0), typeof(BoxCollider2D));
             tip.visiblePosition = 2;
             tip.hiddenPosition = 4;
-            KeypadLock(root, "3817");
+            Play.KeypadLock(root, "3817");
         });
         Play.Tap(Play.In("Tip"));
         Play.Frames(0.6f);
-        EnterCode("3817");
+        Play.EnterCode("3817");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(106));
         Assert.Equal(1, Play.State(107));
@@ -314,11 +299,11 @@ public class Level100to114Tests
                 tips[i].visiblePosition = 2;
                 tips[i].hiddenPosition = 4;
             }
-            KeypadLock(root, "2590");
+            Play.KeypadLock(root, "2590");
         });
         Play.Tap(Play.In("Note0"));
         Play.Frames(1.2f);
-        EnterCode("2590");
+        Play.EnterCode("2590");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(108));
         Assert.Equal(1, Play.State(109));
@@ -390,14 +375,14 @@ public class Level100to114Tests
                 handler.stateName = side;
                 handler.torch = torch;
             }
-            KeypadLock(root, "6142");
+            Play.KeypadLock(root, "6142");
         });
         Play.Tap(Play.In("Torch"));
         Play.Frames(1f);
         Play.Select(0);
         Play.Tap(Play.In("LeftSide"));
         Assert.True(Play.In("Cover/LeftFire").activeSelf);
-        EnterCode("6142");
+        Play.EnterCode("6142");
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(110));
         Assert.Equal(1, Play.State(111));
