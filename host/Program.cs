@@ -101,7 +101,9 @@ public static class Program
 
 /// <summary>
 /// A player's pointer: sends the event system's pointer events to an object, as a tap or a drag on
-/// the screen would.
+/// the screen would. Each event goes to the first object, from the one hit up through its parents,
+/// that handles it. An object with colliders is hit only when one is enabled and its layer is in
+/// the main camera's Physics2DRaycaster.eventMask; objects with no collider (the UI) always are.
 /// </summary>
 public static class Pointer
 {
@@ -112,26 +114,36 @@ public static class Pointer
         pointerPress = target,
     };
 
+    static bool Hit(GameObject target)
+    {
+        var colliders = target.GetComponents<Collider2D>();
+        if (colliders.Length == 0) return true;
+        var raycaster = Camera.main.GetComponent<Physics2DRaycaster>();
+        return colliders.Any(c => c.enabled) && (raycaster.eventMask & 1 << target.layer) != 0;
+    }
+
     public static void Click(GameObject target)
     {
+        if (!Hit(target)) return;
         var data = At(target, target.transform.position);
-        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerDownHandler);
-        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerUpHandler);
-        ExecuteEvents.Execute(target, data, ExecuteEvents.pointerClickHandler);
+        ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerClickHandler);
     }
 
     // Drags from the object's place to a world point in ten frames' steps.
     public static void Drag(GameObject target, Vector3 to)
     {
+        if (!Hit(target)) return;
         var from = target.transform.position;
-        ExecuteEvents.Execute(target, At(target, from), ExecuteEvents.pointerDownHandler);
-        ExecuteEvents.Execute(target, At(target, from), ExecuteEvents.beginDragHandler);
+        ExecuteEvents.ExecuteHierarchy(target, At(target, from), ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.ExecuteHierarchy(target, At(target, from), ExecuteEvents.beginDragHandler);
         for (int i = 1; i <= 10; i++)
         {
-            ExecuteEvents.Execute(target, At(target, Vector3.Lerp(from, to, i / 10f)), ExecuteEvents.dragHandler);
+            ExecuteEvents.ExecuteHierarchy(target, At(target, Vector3.Lerp(from, to, i / 10f)), ExecuteEvents.dragHandler);
             EngineHost.Step();
         }
-        ExecuteEvents.Execute(target, At(target, to), ExecuteEvents.endDragHandler);
-        ExecuteEvents.Execute(target, At(target, to), ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.ExecuteHierarchy(target, At(target, to), ExecuteEvents.endDragHandler);
+        ExecuteEvents.ExecuteHierarchy(target, At(target, to), ExecuteEvents.pointerUpHandler);
     }
 }

@@ -102,7 +102,7 @@ namespace DG.Tweening
             bool end = loops >= 0 && local >= duration * loops;
             if (!end && duration > 0) local %= duration;
             else if (end) local = duration;
-            foreach (var (at, t) in items.ToArray()) if (local >= at) t.Goto(local - at);
+            foreach (var (at, t) in items.ToArray()) if (local >= at && t.Goto(local - at)) t.Finish();
             return end;
         }
     }

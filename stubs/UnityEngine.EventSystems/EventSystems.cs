@@ -1,5 +1,6 @@
 // A stand-in for Unity's event system (not the real package): the pointer handler interfaces,
-// PointerEventData and ExecuteEvents, which skips components that are not active and enabled.
+// PointerEventData and ExecuteEvents, which skips components that are not active and enabled
+// and sends an event up the parents to the first object that handles it.
 using System;
 using System.Linq;
 
@@ -55,6 +56,14 @@ namespace UnityEngine.EventSystems
             var handlers = target.GetComponents<Component>().Where(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)).Cast<T>().ToArray();
             foreach (var h in handlers) EngineHost.Guard(() => functor(h, eventData));
             return handlers.Length > 0;
+        }
+
+        // Sends the event to the first object, from root up through its parents, that handles it.
+        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            for (var t = root.transform; t != null; t = t.parent)
+                if (Execute(t.gameObject, eventData, functor)) return t.gameObject;
+            return null;
         }
     }
 }

@@ -81,6 +81,26 @@ public class FlowTests
     }
 
     [Fact]
+    public void ATapMissesALockedLevelAndAnObjectWithItsCollidersOff()
+    {
+        Play.Start();
+        var level = Play.Level(0, root => Play.Item<Entity>(root, "Key"));
+        var key = Play.In("Key");
+        var cell = Play.Find("Cell0").GetComponent<Cell>();
+        level.Lock();
+        Play.Tap(key);
+        level.Unlock();
+        key.GetComponent<Collider2D>().enabled = false;
+        Play.Tap(key);
+        Play.Frames(1);
+        Assert.True(cell.isEmpty());
+        key.GetComponent<Collider2D>().enabled = true;
+        Play.Tap(key);
+        Play.Frames(1);
+        Assert.False(cell.isEmpty());
+    }
+
+    [Fact]
     public void InventoryTakesSelectsAndCombinesItems()
     {
         var gm = Play.Start();

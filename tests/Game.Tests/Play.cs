@@ -74,10 +74,10 @@ public static class Play
 
     public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
-    // A child object of a level being built, optionally with a component.
+    // A child object of a level being built, on the level layer, optionally with a component.
     public static GameObject Part(GameObject parent, string name, float x = 0, float y = 0)
     {
-        var go = new GameObject(name);
+        var go = new GameObject(name) { layer = LayerMask.NameToLayer("Level") };
         go.transform.SetParent(parent.transform, false);
         go.transform.localPosition = new Vector3(x, y, 0);
         return go;

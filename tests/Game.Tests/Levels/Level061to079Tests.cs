@@ -107,11 +107,19 @@ public class Level061to079Tests
             (c.paint, c.cloth) = (Play.Part<SpriteRenderer>(root, "Spray"), Play.Part<SpriteRenderer>(root, "ClothOnHole"));
             c.holeCollider = c.gameObject.AddComponent<BoxCollider2D>();
         });
-        foreach (var item in new[] { "Hammer", "Cloth", "Paint" })
+        // Sprayed before the floor is broken, the paint only makes the bot clean up.
+        Take("Paint", 0);
+        Play.In("Hole").SendMessage("TapOnHole");
+        Play.Frames(2.5f);
+        Assert.True(Play.In("Bot").GetComponent<Animator>().GetTrigger("Clean"));
+        Assert.True(Play.In("Hole").GetComponent<BoxCollider2D>().enabled);
+        foreach (var item in new[] { "Hammer", "Cloth" })
         {
-            Take(item, 0);
+            Take(item, 1);
             Play.In("Hole").SendMessage("TapOnHole");
         }
+        Play.Select(0);
+        Play.In("Hole").SendMessage("TapOnHole");
         Opened(61);
     }
 

@@ -31,9 +31,9 @@ public class Level116to125Tests
         return r;
     }
 
-    // A pointer event at a world point on go, as the event system sends it for what it hit.
-    static void Send<T>(GameObject go, Vector3 p, ExecuteEvents.EventFunction<T> f, GameObject hit = null) where T : IEventSystemHandler =>
-        ExecuteEvents.Execute(go, new PointerEventData(null) { position = Camera.main.WorldToScreenPoint(p), pointerCurrentRaycast = new RaycastResult { gameObject = hit ?? go, worldPosition = p } }, f);
+    // A pointer event at a world point on go, as the event system sends it.
+    static void Send<T>(GameObject go, Vector3 p, ExecuteEvents.EventFunction<T> f) where T : IEventSystemHandler =>
+        ExecuteEvents.Execute(go, new PointerEventData(null) { position = Camera.main.WorldToScreenPoint(p), pointerCurrentRaycast = new RaycastResult { gameObject = go, worldPosition = p } }, f);
 
     // Presses go, drags one unit along dir, holds for a while and lets go.
     static void Swipe(GameObject go, Vector3 dir, float hold)
@@ -230,16 +230,16 @@ public class Level116to125Tests
             Set(game, "_controller", root.GetComponent<LevelController>(),
                 "_chipTransform", Pic(game.gameObject, "Chip").transform);
             var p = new[] { (0, 0), (1, 0), (1, 1), (-1, 0) }.Select((xy, i) => Pic(game.gameObject, "Point" + i, xy.Item1, xy.Item2).transform).ToArray();
+            foreach (var point in p) point.gameObject.AddComponent<CircleCollider2D>().radius = 0.3f;
             var links = new[] { new[] { 1, 2, 3 }, new[] { 0, 2 }, new[] { 1, 0 }, new[] { 0 } };
             Set(game, "_points", Items(typeof(Level123Minigame), "Point", links.Select((l, i) => new object[] { "_transform", p[i], "_linkedTransformsCollection", l.Select(j => p[j]).ToList() }).ToArray()));
             var wires = new[] { (0, 1), (1, 2), (2, 0), (0, 3) };
             Set(game, "_lights", Items(typeof(Level123Minigame), "Light", wires.Select(w => new object[] { "_srcTransform", p[w.Item1], "_dstTransform", p[w.Item2], "_lampRenderer", Pic(game.gameObject, "Lamp" + w) }).ToArray()));
         });
-        var minigame = Play.In("Minigame");
         // The first try ends at the last lamp too soon and starts over.
         foreach (var i in new[] { 3, -1, 1, 2, 0, 3 })
         {
-            if (i >= 0) Send(minigame, Play.In("Minigame/Point" + i).transform.position, ExecuteEvents.pointerClickHandler, Play.In("Minigame/Point" + i));
+            if (i >= 0) Play.Tap(Play.In("Minigame/Point" + i));
             Play.Frames(1f);
         }
         Play.Frames(3f);
