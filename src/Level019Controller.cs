@@ -13,13 +13,13 @@ public class Level019Controller : MonoBehaviour
     public void CheckCombination()
     {
         // A roller that comes within 1 unit of its holder snaps to the holder's height, and its
-        // lever is disabled.
-        if (Vector2.Distance(holderLeft.position, rollerLeft.position) < 1)
+        // lever is disabled; a roller whose lever is already disabled is not checked again.
+        if (leverLeft.enabled && Vector2.Distance(holderLeft.position, rollerLeft.position) < 1)
         {
             rollerLeft.DOMoveY(holderLeft.position.y, 0.3f).OnComplete(OpenRoom);
             leverLeft.enabled = false;
         }
-        if (Vector2.Distance(holderRight.position, rollerRight.position) < 1)
+        if (leverRight.enabled && Vector2.Distance(holderRight.position, rollerRight.position) < 1)
         {
             rollerRight.DOMoveY(holderRight.position.y, 0.3f).OnComplete(OpenRoom);
             leverRight.enabled = false;

@@ -51,6 +51,8 @@ public class Level112Controller : MonoBehaviour, IPointerDownHandler, IDragHandl
 
     public void OnPointerUp(PointerEventData eventData)
     {
+        // The next stroke flips the cube it starts on, even where the last stroke ended.
+        _currentCube = null;
         // A solved board has already disabled the controller in UpdateSelection, so only failures
         // reach the reset.
         if (!IsValid())

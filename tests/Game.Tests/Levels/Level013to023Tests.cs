@@ -238,8 +238,10 @@ public class Level013to023Tests
             Play.Tap(Play.In("Lever" + side));
             Play.Frames(0.15f);
             Play.Tap(Play.In("Lever" + side));
+            Play.Frames(0.5f);
         }
         Done(18);
+        Assert.Single(Play.Said, "analytics: level_end level=18 success=1");
     }
 
     [Fact]

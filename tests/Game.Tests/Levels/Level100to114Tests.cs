@@ -389,7 +389,7 @@ public class Level100to114Tests
     }
 
     [Fact]
-    public void Level112_OneDragFlipsEveryCube()
+    public void Level112_OneDragFlipsEveryCubeAfterAWrongOne()
     {
         Play.Start();
         Play.Level(111, root =>
@@ -403,6 +403,9 @@ public class Level100to114Tests
                 cube.validIndexes = new List<int> { 1 };
             }
         });
+        // A wrong stroke ends on the cube where the right one starts.
+        Stroke(Play.In("Cubes"), Pos("Cubes/Cube1"), Pos("Cubes/Cube0"));
+        Play.Frames(1.5f);
         Stroke(Play.In("Cubes"), Pos("Cubes/Cube0"), Pos("Cubes/Cube1"), Pos("Cubes/Cube2"));
         Play.Frames(3.5f);
         Assert.Equal(2, Play.State(111));
