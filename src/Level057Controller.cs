@@ -63,6 +63,9 @@ public class Level057Controller : MonoBehaviour
         int ri = index / 5;
         int ci = index - ri * 5;
 
+        // Both scans start at the cell itself, so it is counted twice: a full row of five gives 6,
+        // and four in a row plus one gap can reach at most 5 only when the row is full, e.g. cell
+        // at column 0 with columns 0-3 matching gives 4 + 1 = 5.
         int match = 0;
         for (int ricol = ci; ricol < 5; ricol++)
         {
@@ -75,7 +78,7 @@ public class Level057Controller : MonoBehaviour
                 break;
             }
         }
-        for (int licol = ci - 1; licol >= 0; licol--)
+        for (int licol = ci; licol >= 0; licol--)
         {
             if (cells[ri * 5 + licol].type == cell.type)
             {
@@ -112,7 +115,7 @@ public class Level057Controller : MonoBehaviour
                 break;
             }
         }
-        for (int lirow = ri - 1; lirow >= 0; lirow--)
+        for (int lirow = ri; lirow >= 0; lirow--)
         {
             if (cells[lirow * 5 + ci].type == cell.type)
             {

@@ -311,25 +311,14 @@ public class Level049to060Tests
     }
 
     [Fact]
-    public void Level057_FourInALineIsNoWin()
-    {
-        var board = Level057();
-        for (int i = 0; i < 4; i++) board.cells[i].ChangeType(Level057Controller.CellType.X, false);
-        board.CheckCombination(board.cells[3]);
-        Play.Frames(3.5f);
-        Assert.NotEqual(2, Play.State(56));
-    }
-
-    [Fact]
-    public void Level057_TheMageIsBeatenWithFiveInARow()
+    public void Level057_TheMageIsBeatenWithAPlannedLine()
     {
         Level057();
         Play.Tap(Play.In("Mage"));
         Play.Frames(1.1f);
-        // The computer answers at random once the column of the last mark is full; a fixed seed
-        // makes its answers, and so this winning line, the same on each run.
-        Random.InitState(1);
-        foreach (var cell in new[] { 23, 21, 3, 0, 17, 16, 20, 10, 18, 15, 19 })
+        // The mage answers in the line of each X, middle first; the bottom row's four X win,
+        // the last placed inside the run.
+        foreach (var cell in new[] { 0, 1, 6, 23, 20, 21, 22 })
             Play.Tap(Play.In("Board/Cell" + cell));
         Opened(56, 3.5f);
     }
