@@ -319,8 +319,12 @@ public class Level001to012Tests
         var box = Play.In("Box");
         Play.Tap(Play.In("Switch"));
         Play.Drag(box, new Vector3(2, 2, 0));
+        // Gravity turned over, the box rises from under the ceiling button, then falls on the floor one.
+        Assert.Equal(-1f, box.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.Equal(Play.In("Ceiling").transform.position.x, box.transform.position.x, 3);
         Play.In("Ceiling").SendMessage("OnTriggerEnter2D", box.GetComponent<Collider2D>());
         Play.Tap(Play.In("Switch"));
+        Assert.Equal(1f, box.GetComponent<Rigidbody2D>().gravityScale);
         Play.In("Floor").SendMessage("OnTriggerEnter2D", box.GetComponent<Collider2D>());
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(9));

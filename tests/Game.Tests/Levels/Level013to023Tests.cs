@@ -108,10 +108,13 @@ public class Level013to023Tests
             (button.levelController, button.tapeLeft, button.tapeRight) = (level, tape.tapeLeft, tape.tapeRight);
         });
         Use("Cable", "Wire");
+        Assert.True(Play.In("Wire").GetComponent<Animator>().GetTrigger("Place"));
         Use("TapeRoll", "WireEndLeft");
         var tape = Play.In("Tape").GetComponent<Level015Tape>();
+        Assert.True(tape.GetComponent<Animator>().GetTrigger("PlaceLeft"));
         tape.ShowTapeLeft(); tape.Unlock(); // the events of the tape's PlaceLeft animation
         Play.Tap(Play.In("WireEndRight"));
+        Assert.True(tape.GetComponent<Animator>().GetTrigger("PlaceRight"));
         tape.ShowTapeRight(); tape.Unlock();
         Play.Tap(Play.In("Button"));
         Done(14);

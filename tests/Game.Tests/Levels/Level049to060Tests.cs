@@ -250,6 +250,11 @@ public class Level049to060Tests
         Use("ArmedGun", 0, "Lock0");
         Play.Tap(Play.In("Lock1"));
         Play.Frames(3.5f);
+        Assert.False(Play.In("Lock0").activeSelf || Play.In("Lock1").activeSelf);
+        Assert.Equal(0f, Play.In("Ceil").transform.localScale.x, 3);
+        var box = Play.In("Box");
+        Assert.InRange(box.transform.localPosition.y, -1.46f, -1.14f);
+        Assert.False(box.GetComponent<Collider2D>().enabled);
         Use("Key", 1, "Door");
         Opened(54, 1.5f);
     }

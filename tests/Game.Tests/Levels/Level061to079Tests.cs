@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -132,17 +133,22 @@ public class Level061to079Tests
             var c = Play.Part<Level063Controller>(root, "Box");
             (c.boxClosed, c.boxOpened) = (Play.Part(root, "BoxClosed"), Drawn<BoxCollider2D>(root, "BoxOpened", true).gameObject);
             c.handler = Play.Part(root, "Handler").transform;
-            (c.display00, c.display01, c.display02, c.display03) = (Drawn<SpriteRenderer>(root, "D0"), Drawn<SpriteRenderer>(root, "D1"), Drawn<SpriteRenderer>(root, "D2"), Drawn<SpriteRenderer>(root, "D3"));
+            // Each display shows a digit; only the first is in view at the start.
+            var d = Enumerable.Range(0, 4).Select(i => Drawn<SpriteRenderer>(root, "D" + i)).ToArray();
+            for (int i = 0; i < 4; i++) (d[i].sprite, d[i].color) = (new Sprite("3241"[i].ToString()), new Color(1, 1, 1, i == 0 ? 1 : 0));
+            (c.display00, c.display01, c.display02, c.display03) = (d[0], d[1], d[2], d[3]);
             Keypad(Play.Part(root, "Door"), "2413", root.GetComponent<LevelController>(), "OpenRoom");
         });
         Play.In("Box").SendMessage("OpenBox");
+        var code = "";
         for (int i = 0; i < 4; i++)
         {
             Play.In("Box").SendMessage("SwitchDisplayMode");
             Play.Frames(0.6f);
+            code += Enumerable.Range(0, 4).Select(n => Play.In("D" + n).GetComponent<SpriteRenderer>()).Single(r => r.color.a == 1).sprite.name;
         }
         Play.In("Door").SendMessage("ShowKeyboard");
-        Type("2413");
+        Type(code);
         Opened(62);
     }
 
@@ -245,8 +251,12 @@ public class Level061to079Tests
         });
         for (int i = 0; i < 4; i++)
         {
-            Play.Drag(Play.In("Item" + i), new Vector3(3, 2, 0));
-            Play.In("Target").SendMessage("OnTriggerEnter2D", Play.In("Item" + i).GetComponent<Collider2D>());
+            var item = Play.In("Item" + i);
+            Play.Drag(item, new Vector3(3, 2, 0));
+            // Pulled to the chute by its joint and let go there, thrown on up and to the right.
+            Assert.True(Vector2.Distance(new Vector2(3, 2), item.GetComponent<DistanceJoint2D>().connectedAnchor) < 0.01f);
+            Assert.True(item.GetComponent<Rigidbody2D>().velocity.x > 0 && item.GetComponent<Rigidbody2D>().velocity.y > 0);
+            Play.In("Target").SendMessage("OnTriggerEnter2D", item.GetComponent<Collider2D>());
         }
         Take("Key", 0);
         Play.Tap(Play.In("Lock"));

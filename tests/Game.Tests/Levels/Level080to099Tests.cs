@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class Level080to099Tests
@@ -14,6 +16,18 @@ public class Level080to099Tests
     }
 
     static T Box<T>(GameObject parent, string name, float x = 0, float y = 0) where T : Component => Solid(parent, name, x, y).AddComponent<T>();
+
+    // A part drawn with a sprite named by what it shows (a code, a sign), optionally out of view.
+    static SpriteRenderer Showing(GameObject parent, string name, string shows, float alpha = 1)
+    {
+        var r = R(parent, name);
+        (r.sprite, r.color) = (new Sprite(shows), new Color(1, 1, 1, alpha));
+        return r;
+    }
+
+    // What the one part of these that is in view shows.
+    static string Shown(params string[] parts) =>
+        parts.Select(p => Play.In(p).GetComponent<SpriteRenderer>()).Single(r => r.gameObject.activeInHierarchy && r.color.a == 1).sprite.name;
 
     // Taps an item of the level so that it flies into the inventory.
     static void Pick(string item)
@@ -158,7 +172,7 @@ public class Level080to099Tests
             chain.box = box.gameObject;
             box.hammer = Play.Item<Entity>(root, "Hammer", -2);
             box.openedBox = Play.Part(root, "OpenedBox");
-            box.card = Play.Part(root, "Card");
+            box.card = Showing(root, "Card", "4719").gameObject;
             box.gameObject.SetActive(false);
             box.openedBox.SetActive(false);
             box.card.SetActive(false);
@@ -168,7 +182,7 @@ public class Level080to099Tests
         Play.Frames(2.5f);
         Pick("Hammer");
         Use(0, "Box");
-        Play.EnterCode("4719");
+        Play.EnterCode(Shown("Card"));
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(83));
         Assert.Equal(1, Play.State(84));
@@ -222,7 +236,9 @@ public class Level080to099Tests
         Input.acceleration = new Vector3(0.5f, -1, 0);
         Play.Frames(1f);
         Input.acceleration = Vector3.zero;
-        Assert.True(Play.In("Ball").GetComponent<Rigidbody2D>().velocity.x > 0);
+        // Only the sideways tilt pushes the ball, toward the hole on its right.
+        var v = Play.In("Ball").GetComponent<Rigidbody2D>().velocity;
+        Assert.True(v.x > 0 && v.y == 0 && Play.In("Hole").transform.position.x > Play.In("Ball").transform.position.x);
         Play.In("Ball").SendMessage("OnTriggerEnter2D", Play.In("Hole").GetComponent<Collider2D>());
         Play.Frames(2.5f);
         Assert.Equal(2, Play.State(85));
@@ -268,19 +284,20 @@ public class Level080to099Tests
             projector.element00 = Play.Item<Entity>(root, "Element0", -1);
             projector.element01 = Play.Item<Entity>(root, "Element1", 1);
             projector.element02 = Play.Item<Entity>(root, "Element2", 2);
-            projector.sign00 = R(root, "Sign0");
-            projector.sign01 = R(root, "Sign1");
-            projector.sign02 = R(root, "Sign2");
+            (projector.sign00, projector.sign01, projector.sign02) = (Showing(root, "Sign0", "6", 0), Showing(root, "Sign1", "1", 0), Showing(root, "Sign2", "5", 0));
             projector.light = R(root, "Light");
             Play.KeypadLock(root, "615");
         });
+        var code = "";
         for (int i = 0; i < 3; i++)
         {
             Pick("Element" + i);
             Use(i, "Projector");
-            Play.Frames(3.2f);
+            Play.Frames(1.5f);
+            code += Shown("Sign0", "Sign1", "Sign2");
+            Play.Frames(1.7f);
         }
-        Play.EnterCode("615");
+        Play.EnterCode(code);
         Play.Frames(1.5f);
         Assert.Equal(2, Play.State(87));
         Assert.Equal(1, Play.State(88));
@@ -368,8 +385,16 @@ public class Level080to099Tests
             Solid(root, "PlayerPlatform", 1, 2);
         });
         var player = Play.In("Field/Player");
-        Play.Drag(player, new Vector3(1, 3, 0));
+        var platform = Play.In("PlayerPlatform").transform.position;
+        var finger = new PointerEventData(null) { position = Camera.main.WorldToScreenPoint(player.transform.position) };
+        ExecuteEvents.Execute(player, finger, ExecuteEvents.pointerDownHandler);
+        finger.position = Camera.main.WorldToScreenPoint(platform);
+        ExecuteEvents.Execute(player, finger, ExecuteEvents.dragHandler);
+        // The body hangs on the joint that the finger holds over the platform.
+        var joint = player.GetComponent<DistanceJoint2D>();
+        Assert.True(joint.enabled && Vector2.Distance(joint.connectedAnchor, platform) < 0.01f);
         player.SendMessage("OnTriggerEnter2D", Play.In("PlayerPlatform").GetComponent<Collider2D>());
+        ExecuteEvents.Execute(player, finger, ExecuteEvents.pointerUpHandler);
         Play.Frames(2.5f);
         Assert.Equal(2, Play.State(91));
         Assert.Equal(1, Play.State(92));
