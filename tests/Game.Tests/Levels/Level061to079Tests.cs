@@ -255,7 +255,8 @@ public class Level061to079Tests
             Play.Drag(item, new Vector3(3, 2, 0));
             // Pulled to the chute by its joint and let go there, thrown on up and to the right.
             Assert.True(Vector2.Distance(new Vector2(3, 2), item.GetComponent<DistanceJoint2D>().connectedAnchor) < 0.01f);
-            Assert.True(item.GetComponent<Rigidbody2D>().velocity.x > 0 && item.GetComponent<Rigidbody2D>().velocity.y > 0);
+            var v = item.GetComponent<Rigidbody2D>().velocity;
+            Assert.True(v.x > 0 && v.y > 0);
             Play.In("Target").SendMessage("OnTriggerEnter2D", item.GetComponent<Collider2D>());
         }
         Take("Key", 0);
