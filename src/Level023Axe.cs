@@ -58,10 +58,8 @@ public class Level023Axe : MonoBehaviour
                 inputReadTimer = 0;
                 if (Vector3.Angle(prevAccelData, Input.acceleration) >= minimalAngleDifference)
                 {
-                    // Only the frame time of a qualifying sample is added, not the whole interval,
-                    // so reaching timeToShake takes many samples that each change direction by at
-                    // least 2 degrees. shakeTimer is never reset.
-                    shakeTimer += Time.deltaTime;
+                    // Each qualifying sample adds its whole interval. shakeTimer is never reset.
+                    shakeTimer += inputReadFrequency;
                     if (shakeTimer >= timeToShake)
                     {
                         active = false;

@@ -47,9 +47,9 @@ public class Level054Picture : MonoBehaviour {
 
                 if (Vector3.Angle(prevAccelData, Input.acceleration) >= minimalAngleDifference) {
 
-                    // Only one frame's deltaTime is added per qualifying sample, so timeToShake
-                    // counts frame time, not wall time.
-                    shakeTimer += Time.deltaTime;
+                    // Each qualifying sample adds its whole interval, so timeToShake counts
+                    // seconds of shaking.
+                    shakeTimer += inputReadFrequency;
 
                     if (shakeTimer >= timeToShake) {
                         // Cleared before raising the event so it fires once.

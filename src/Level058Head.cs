@@ -61,9 +61,9 @@ public class Level058Head : MonoBehaviour
 
                 if (angle >= minimalAngleDifference)
                 {
-                    // Adds only the last frame's delta, not the sample interval, and shakeTimer is
-                    // never reset, so the required shaking accumulates across pauses.
-                    shakeTimer += Time.deltaTime;
+                    // Adds the sample interval, and shakeTimer is never reset, so the required
+                    // shaking accumulates across pauses.
+                    shakeTimer += inputReadFrequency;
                     if (shakeTimer >= timeToShake)
                     {
                         // Cleared before invoking so the drop fires only once.

@@ -351,7 +351,8 @@ public class Level013to023Tests
         Assert.True(Play.In("AxeView").GetComponent<Animator>().GetTrigger("Hit"));
         Play.In("AxeView").SendMessage("OnCeilHit"); // the hit animation's event
         var turel = Play.In("Turel");
-        for (int i = 0; i < 200 && !turel.GetComponent<Animator>().GetTrigger("Show"); i++)
+        // A second and a half of shaking is enough.
+        for (int i = 0; i < 5; i++)
         {
             Input.acceleration = new Vector3(i % 2 == 0 ? 0.2f : -0.2f, -1, 0);
             Play.Frames(0.3f);

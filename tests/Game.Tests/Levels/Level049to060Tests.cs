@@ -205,7 +205,7 @@ public class Level049to060Tests
             door.requiredEntity = Play.Item<Entity>(box.handle.boxOpened, "Key");
             door.levelController = root.GetComponent<LevelController>();
         });
-        Shake(10f);
+        Shake(1.5f);
         Play.Frames(1f);
         Assert.Equal(-1.04f, Play.In("Picture").transform.localPosition.y, 2);
         Play.Tap(Play.In("Box"));
@@ -339,7 +339,7 @@ public class Level049to060Tests
             lck.requiredEntity = Play.Item<Entity>(root, "Key");
             lck.controller = root.GetComponent<LevelController>();
         });
-        Shake(10f);
+        Shake(1.5f);
         Play.Frames(1.5f);
         Assert.Equal(-1.157f, Play.In("Head").transform.localPosition.y, 2);
         Use("Key", 0, "Lock");
