@@ -41,8 +41,9 @@ public class Level067Skeleton : MonoBehaviour, IPointerDownHandler, IPointerUpHa
         {
             locked = true;
             
-            // Movement under 0.5 screen pixels counts as a tap, not a swipe.
-            if(Vector2.Distance(tapPosition, eventData.position) < 0.5f)
+            // Movement under 10 screen pixels, the event system's drag threshold, counts as a tap,
+            // not a swipe.
+            if(Vector2.Distance(tapPosition, eventData.position) < 10f)
             {
                 animator.SetTrigger("Attack");
                 AudioManager.Instance.PlaySound(attackSound);

@@ -28,14 +28,14 @@ public class Level071Weight : MonoBehaviour, IPointerClickHandler
 			transform.DOLocalMoveY((currentIndex + 1) * 0.5f, 1f)
 				.OnComplete(() => {
 					// The check runs when the move ends, so a weight still moving is not counted.
-					controller.CheckPuzzle();
                     locked = false;
+					controller.CheckPuzzle();
                 });
         }
     }
 
     public bool Valid()
     {
-        return currentIndex == requiredIndex;
+        return !locked && currentIndex == requiredIndex;
     }
 }

@@ -67,7 +67,7 @@ public class Level080Monster : MonoBehaviour, IPointerClickHandler {
                     locked = false;
                 });
             }
-            else if (cell != null && cell.GetEntity().Equals(axeEntity)) {
+            else if (frozen && cell != null && cell.GetEntity().Equals(axeEntity)) {
                 // The axe is not removed from the inventory, so the same axe gives both hits.
                 AudioManager.Instance.PlaySound(breakSound);
                 if (!cracked) {

@@ -12,9 +12,10 @@ public class Level119Point : CacheBehaviour
 
     public bool Fire(ref Vector2 point, ref Vector2 direction)
     {
-        // Targets are found by a separate raycast, so a target behind a mirror can still be lit by
-        // this segment.
-        var hit = Physics2D.Raycast(_transform.position, direction, 10f, LayerMask.GetMask("Targets"));
+        // Targets are found by a separate raycast that stops at the mirror, so a target behind it
+        // is not lit by this segment.
+        var mirrorHit = Physics2D.Raycast(_transform.position, direction, 10f, LayerMask.GetMask("Mirrors"));
+        var hit = Physics2D.Raycast(_transform.position, direction, mirrorHit.collider != null ? mirrorHit.distance : 10f, LayerMask.GetMask("Targets"));
         if (hit.collider != null)
         {
             var target = hit.collider.gameObject.GetComponent<Level119Target>();
@@ -22,7 +23,7 @@ public class Level119Point : CacheBehaviour
         }
 
         float direction2Angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
-        hit = Physics2D.Raycast(_transform.position, direction, 10f, LayerMask.GetMask("Mirrors"));
+        hit = mirrorHit;
         _rayRenderer.transform.localEulerAngles = new Vector3(0f, 0f, direction2Angle);
         if (hit.collider != null)
         {

@@ -216,8 +216,15 @@ public class Level061to079Tests
             (s.controller, s.animator) = (root.GetComponent<LevelController>(), s.gameObject.AddComponent<Animator>());
         });
         var skeleton = Play.In("Skeleton").GetComponent<Level067Skeleton>();
-        foreach (var d in new[] { Vector2.left, Vector2.down, Vector2.left, Vector2.right, Vector2.up, Vector2.right, Vector2.down })
+        foreach (var (d, i) in new[] { Vector2.left, Vector2.down, Vector2.left, Vector2.right, Vector2.up, Vector2.right, Vector2.down }.Select((d, i) => (d, i)))
         {
+            if (i == 3)
+            {
+                // A tap whose finger slips two pixels up only attacks; the next swipe still counts.
+                Swipe(skeleton.gameObject, new Vector2(240, 400), new Vector2(240, 402));
+                Assert.True(skeleton.animator.GetTrigger("Attack"));
+                skeleton.Unlock();
+            }
             Swipe(skeleton.gameObject, new Vector2(240, 400), new Vector2(240, 400) + d * 100);
             skeleton.Unlock();
         }
@@ -294,12 +301,14 @@ public class Level061to079Tests
             c.weights = new[] { Drawn<Level071Weight>(root, "W0", true), Drawn<Level071Weight>(root, "W1", true) };
             for (int i = 0; i < 2; i++) (c.weights[i].controller, c.weights[i].requiredIndex) = (c, i + 1);
         });
-        foreach (var weight in new[] { "W0", "W1", "W1" })
+        // W0 is tapped while W1 still moves into its place: the room opens once, when W0 stops.
+        foreach (var (weight, wait) in new[] { ("W1", 1.1f), ("W1", 0.5f), ("W0", 1.1f) })
         {
             Play.Tap(Play.In(weight));
-            Play.Frames(1.1f);
+            Play.Frames(wait);
         }
         Opened(70);
+        Assert.Single(Play.Said, "analytics: level_end level=70 success=1");
     }
 
     [Fact]

@@ -56,15 +56,19 @@ public class Level080to099Tests
             monster.hand00 = R(root, "Hand00");
             monster.hand01 = R(root, "Hand01");
             monster.bodyFrozen = R(root, "BodyFrozen");
-            monster.crack = R(root, "Crack");
+            monster.crack = Showing(root, "Crack", "Crack", 0);
             monster.ice = R(root, "Ice");
             monster.axeCollider = monster.axeEntity.GetComponent<BoxCollider2D>();
             monster.controller = root.GetComponent<LevelController>();
         });
-        Pick("IceStick");
-        Use(0, "Monster");
-        Play.Frames(1.2f);
+        // The axe does not crack a monster that is not frozen.
         Pick("Axe");
+        Use(0, "Monster");
+        Play.Frames(2.2f);
+        Assert.Equal(0, Play.In("Crack").GetComponent<SpriteRenderer>().color.a);
+        Pick("IceStick");
+        Use(1, "Monster");
+        Play.Frames(1.2f);
         Use(0, "Monster");
         Play.Frames(0.7f);
         Play.Tap(Play.In("Monster"));

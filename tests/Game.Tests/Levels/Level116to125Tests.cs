@@ -113,10 +113,11 @@ public class Level116to125Tests
         foreach (var i in new[] { 0, 2, 0, 1, 3, 2 }) { Play.Tap(Play.In("Cell" + i)); Play.Frames(0.6f); }
         Play.Frames(2.5f);
         Opened(117);
+        Assert.Single(Play.Said, "analytics: level_end level=117 success=1");
     }
 
     [Fact]
-    public void Level119_DragsTheMirrorIntoTheRay()
+    public void Level119_DragsTheMirrorOffTheRayToTheTargetBehindIt()
     {
         Play.Start();
         Play.Level(118, root =>
@@ -125,19 +126,22 @@ public class Level116to125Tests
             Set(field, "controller", root.GetComponent<LevelController>());
             var cells = new[] { 1f, 2f }.Select(y => Play.Part<Level119Cell>(field.gameObject, "Cell" + y, 1, -y)).ToArray();
             for (int i = 0; i < 2; i++) Set(Play.Part<Level119Point>(field.gameObject, "Point" + i), "_rayRenderer", Pic(field.gameObject, "Ray" + i));
-            var target = Pic(field.gameObject, "Target", 2, 0).gameObject.AddComponent<Level119Target>();
+            var target = Pic(field.gameObject, "Target", 2, -2).gameObject.AddComponent<Level119Target>();
             target.gameObject.AddComponent<CircleCollider2D>().radius = 0.2f;
             target.gameObject.layer = LayerMask.NameToLayer("Targets");
-            var mirror = Play.Part(cells[1].gameObject, "Mirror");
+            var mirror = Play.Part(cells[0].gameObject, "Mirror");
             mirror.layer = LayerMask.NameToLayer("Mirrors");
             mirror.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.1f);
             var drag = mirror.AddComponent<Level119Mirror>();
             drag.dragTarget = mirror.transform; drag.dragDirection = Level120Drag.Direction.Both;
             drag.verticalLimits = drag.horizontalLimits = new Vector2(-5, 5);
-            Set(drag, "_parentCell", cells[1], "_field", field); Set(cells[1], "_mirror", drag);
+            Set(drag, "_parentCell", cells[0], "_field", field); Set(cells[0], "_mirror", drag);
             Set(field, "_mirrors", new List<Level119Mirror> { drag });
         });
-        Play.Drag(Play.In("Field/Cell2/Mirror"), Play.In("Field/Cell1").transform.position);
+        // The mirror on Cell1 turns the ray up before it reaches the target.
+        Assert.True(Play.In("Field/Point1").activeSelf);
+        Assert.False(Play.In("Field/Target").GetComponent<Level119Target>().Activated());
+        Play.Drag(Play.In("Field/Cell1/Mirror"), Play.In("Field/Cell2").transform.position);
         Play.Frames(5f);
         Opened(118);
     }

@@ -13,6 +13,7 @@ namespace Game.Levels.Level118
         public Transform leftPanel;
         public Transform rightPanel;
         private Level118Cell _selectedCell;
+        private bool _opened;
 
         public LevelController controller;
 
@@ -51,6 +52,11 @@ namespace Game.Levels.Level118
 
         public void CheckPuzzle()
         {
+            // Both cells of the last pair call this; the room opens on the first call.
+            if (_opened)
+            {
+                return;
+            }
             for (int i = 0; i < cells.Length; i++)
             {
                 if (!cells[i].Activated())
@@ -58,6 +64,7 @@ namespace Game.Levels.Level118
                     return;
                 }
             }
+            _opened = true;
             AudioManager.Instance.PlaySound(_openSound);
             // The panels slide 1 unit apart. The room opens when the right panel's tween ends.
             leftPanel.DOLocalMoveX(leftPanel.localPosition.x - 1f, 1f);
