@@ -33,6 +33,8 @@ public class Level049CogOnFloor : MonoBehaviour, IPointerClickHandler {
         // Clicks on the floor cog do nothing until the box reports it is open.
         if (box.IsOpened()) {
 
+            // A cog on its way takes no more taps, so it reaches the box once.
+            GetComponent<Collider2D>().enabled = false;
             AudioManager.Instance.PlaySound(pushSound);
             Vector3 position = new Vector3(box.gameObject.transform.position.x, box.gameObject.transform.position.y, -1f);
             LeanTween.move(gameObject, position, 1f).setEase(LeanTweenType.easeOutExpo);

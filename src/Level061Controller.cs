@@ -51,6 +51,8 @@ public class Level061Controller : MonoBehaviour
     public void HideMiniGame()
     {
         AudioManager.Instance.PlaySound(successSound);
+        // The cells take no more taps, so a solved field is hidden and the room opened once.
+        foreach (var cellCollider in miniGameFieldTransform.GetComponentsInChildren<Collider2D>()) cellCollider.enabled = false;
         miniGameFieldTransform.DOScale(0f, 1f).OnComplete(() =>
         {
             controller.OpenRoom();

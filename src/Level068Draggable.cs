@@ -35,6 +35,9 @@ public class Level068Draggable : MonoBehaviour, IDragHandler, IPointerDownHandle
         Vector3 worldPos = Camera.main.ScreenToWorldPoint(eventData.position);
         joint.connectedAnchor = worldPos;
         joint.enabled = true;
+        // A throw let go before the first sample goes the way of the whole drag.
+        previousPosition = eventData.position;
+        timeFromLast = 0f;
     }
 
     public void OnPointerUp(PointerEventData eventData)

@@ -44,7 +44,7 @@ public class Level113Cell : MonoBehaviour, IPointerDownHandler
     /// </summary>
     void ExtractIcon()
     {
-        for (var i = 0; i < transform.childCount; i++)
+        for (var i = transform.childCount - 1; i >= 0; i--)
         {
             transform.GetChild(i).SetParent(transform.parent);
         }

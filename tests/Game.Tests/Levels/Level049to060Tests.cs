@@ -63,14 +63,20 @@ public class Level049to060Tests
             box.cogs = new Level049Cog[2];
             for (int i = 0; i < 2; i++)
             {
-                Play.Part<Level049CogOnFloor>(root, "FloorCog" + i, 2 + i, -2).box = box;
+                var cog = Play.Part<Level049CogOnFloor>(root, "FloorCog" + i, 2 + i, -2);
+                (cog.box, cog.gameObject.AddComponent<BoxCollider2D>().size) = (box, new Vector2(0.5f, 0.5f));
                 box.cogs[i] = Off(Sprite(root, "Cog" + i, i, -2).gameObject).AddComponent<Level049Cog>();
                 box.cogs[i].size = 2 - i;
                 box.cogs[i].field = field;
             }
         });
         Play.Tap(Play.In("Box"));
+        // A second tap on a cog that is already flying in puts no second cog in the box.
         Play.Tap(Play.In("FloorCog0"));
+        Play.Frames(0.1f);
+        Play.Tap(Play.In("FloorCog0"));
+        Play.Frames(1.5f);
+        Assert.False(Play.In("Cog1").activeSelf);
         Play.Tap(Play.In("FloorCog1"));
         Play.Frames(1.5f);
         Play.Drag(Play.In("Cog0"), Play.In("Field/Shaft1").transform.position);

@@ -82,7 +82,9 @@ public class Level061to079Tests
         Level061((V.POSITIVE, V.NONE), (V.NONE, V.NONE), (V.NONE, V.POSITIVE));
         Play.Tap(Play.In("Field/Cell0"));
         Play.Tap(Play.In("Field/Cell2"));
+        Play.Tap(Play.In("Field/Cell1")); // while the solved field hides
         Opened(60);
+        Assert.Single(Play.Said, "analytics: level_end level=60 success=1");
     }
 
     [Fact]
@@ -256,6 +258,12 @@ public class Level061to079Tests
             var lockPart = Drawn<Level058Lock>(root, "Lock", true);
             (lockPart.requiredEntity, lockPart.controller) = (c.key.GetComponent<Entity>(), root.GetComponent<LevelController>());
         });
+        // A quick flick up and to the left, let go at once, throws the item that way.
+        var flicked = Play.In("Item0");
+        Vector2 at = Camera.main.WorldToScreenPoint(flicked.transform.position);
+        Swipe(flicked, at, at + new Vector2(-100, 50));
+        Assert.True(flicked.GetComponent<Rigidbody2D>().velocity.x < 0);
+        flicked.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         for (int i = 0; i < 4; i++)
         {
             var item = Play.In("Item" + i);

@@ -436,6 +436,7 @@ public class Level100to114Tests
                 }
                 preset.rootCell = Cell("Source", false, 0);
                 preset.targetCells = new List<Level113Cell> { Cell("Pipe", true, 3 - p) };
+                for (int i = 0; i < 2; i++) Play.Part(preset.targetCells[0].gameObject, "Icon" + i);
                 preset.rootCell.linkedCells.Add(preset.targetCells[0]);
                 preset.gameObject.SetActive(p == 0);
                 game.presets.Add(preset);
@@ -443,6 +444,8 @@ public class Level100to114Tests
                 game.lamps[p].SetActive(false);
             }
         });
+        // Both icons of a pipe stay upright beside it while it turns.
+        Assert.Equal(0, Play.In("Pipes/Preset0/Pipe").transform.childCount);
         foreach (var (preset, turns) in new[] { (0, 1), (1, 2) })
             for (int i = 0; i < turns; i++)
             {
