@@ -10,6 +10,7 @@ public class Level087Controller : MonoBehaviour {
     public Sprite element03UnlockedSprite;
     public LevelController controller;
     public AudioClip unlockSound;
+    private bool opened;
 
     /// <summary>
     /// Two stages. While element03 is still locked, the pattern 2,0,2 on elements 00 to 02 unlocks
@@ -27,10 +28,10 @@ public class Level087Controller : MonoBehaviour {
                 // next tap's 180-degree tween starts from the right place.
                 element03.transform.eulerAngles = new Vector3(0, 0, 90);
             }
-        } else if (element00.state == 0 && element01.state == 0 && element03.state == 2) {
+        } else if (!opened && element00.state == 0 && element01.state == 0 && element03.state == 2) {
+            // Set once, so a later tap does not start another scale-down and OpenRoom.
+            opened = true;
             AudioManager.Instance.PlaySound(unlockSound);
-            // Nothing stops a second tap from passing this check again and starting another
-            // scale-down and OpenRoom.
             transform.DOScale(0, 1).OnComplete(() => {
                 controller.OpenRoom();
             });

@@ -15,9 +15,10 @@ public class Level091Point : MonoBehaviour, IPointerClickHandler {
 
     /// <summary>
     /// The flag clears at once but the fade takes 0.5s, so for a moment a point can look lit while
-    /// already counted as off.
+    /// already counted as off. A fade-in still running is killed, so it cannot turn the point on.
     /// </summary>
     public void TurnOff() {
+        renderer.DOKill();
         renderer.DOFade(0, 0.5f);
         turnedOn = false;
     }
@@ -25,8 +26,7 @@ public class Level091Point : MonoBehaviour, IPointerClickHandler {
     public void TurnOn() {
         AudioManager.Instance.PlaySound(tapSound);
         renderer.DOFade(1, 0.5f).OnComplete(() => {
-            // The flag is set only when the fade completes, so a TurnOff during those 0.5s can be
-            // undone by this callback.
+            // The flag is set only when the fade completes.
             turnedOn = true;
             controller.CheckPuzzle();
         });

@@ -57,6 +57,7 @@ public class Level092Player : MonoBehaviour, IDragHandler, IPointerDownHandler, 
             AudioManager.Instance.PlaySound(errorSound);
             controller.Shake(1, 0.1f);
             joint.enabled = false;
+            GetComponent < Rigidbody2D > ().velocity = Vector2.zero;
             GetComponent < Rigidbody2D > ().isKinematic = true;
             // Fixed local start position the body is put back to after a failed touch.
             transform.localPosition = new Vector3(0.039f, -2.071f, -1);

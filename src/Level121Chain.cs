@@ -85,14 +85,15 @@ public class Level121Chain : MonoBehaviour, IPointerClickHandler
                     // nothing.
                     if (_holeOpened)
                     {
+                        // Linked is set at once, so a second click links nothing more. The
+                        // listeners are told only after the floor chain fades out, so the wheel
+                        // cannot turn earlier.
+                        _state = State.Linked;
                         _keyTransform.gameObject.SetActive(true);
                         AudioManager.Instance.PlaySound(_chainShakeClip);
-                        // Linked is set and the listeners are told only after the floor chain
-                        // fades out, so the wheel cannot turn earlier.
                         _chainFloorRenderer.DOFade(0, 0.5f).OnComplete(delegate
                         {
                             _chainFloorRenderer.enabled = false;
-                            _state = State.Linked;
                             _onChainsLinkedHandler();
                         });
                         _chainLinkedRenderer.enabled = true;

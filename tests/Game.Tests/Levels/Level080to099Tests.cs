@@ -387,10 +387,19 @@ public class Level080to099Tests
             player.joint.enabled = false;
             player.controller = root.GetComponent<LevelController>();
             Solid(root, "PlayerPlatform", 1, 2);
+            Solid(root, "Wall", -2, 0);
         });
         var player = Play.In("Field/Player");
         var platform = Play.In("PlayerPlatform").transform.position;
         var finger = new PointerEventData(null) { position = Camera.main.WorldToScreenPoint(player.transform.position) };
+        ExecuteEvents.Execute(player, finger, ExecuteEvents.pointerDownHandler);
+        // A body pulled into the wall is put back at its start, at rest, while the finger still holds it.
+        var body = player.GetComponent<Rigidbody2D>();
+        body.velocity = new Vector2(-1, 1);
+        player.SendMessage("OnTriggerEnter2D", Play.In("Wall").GetComponent<Collider2D>());
+        Assert.Equal(Vector2.zero, body.velocity);
+        Assert.Equal(new Vector3(0.039f, -2.071f, -1), player.transform.localPosition);
+        ExecuteEvents.Execute(player, finger, ExecuteEvents.pointerUpHandler);
         ExecuteEvents.Execute(player, finger, ExecuteEvents.pointerDownHandler);
         finger.position = Camera.main.WorldToScreenPoint(platform);
         ExecuteEvents.Execute(player, finger, ExecuteEvents.dragHandler);
