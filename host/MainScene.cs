@@ -87,10 +87,11 @@ public static class MainScene
         gm.langIconRU = new Sprite("LangRU");
 
         var levels = Obj("LevelsManager").AddComponent<LevelsManager>();
-        // One slot past the last level stays empty, so its Elevator finds no further level.
+        // A level with no prefab has an empty path, as Unity serializes an unset string. One slot
+        // past the last level stays empty, so its Elevator finds no further level.
         levels.levelsPrefabs = new string[LevelCount + 1];
-        for (int i = 0; i < LevelCount; i++)
-            levels.levelsPrefabs[i] = Resources.Load(LevelPath(i)) != null ? LevelPath(i) : null;
+        for (int i = 0; i <= LevelCount; i++)
+            levels.levelsPrefabs[i] = Resources.Load(LevelPath(i)) != null ? LevelPath(i) : "";
         gm.levelsManager = levels.gameObject;
         gm.sceneHolder = Obj("SceneHolder");
         var canvas = Obj("Canvas").transform;

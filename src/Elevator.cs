@@ -12,7 +12,7 @@ public class Elevator : MonoBehaviour,IPointerClickHandler
         if (GameManager.Instance.GetCurrentLevel().isRoomOpened()) 
         {
             // The next level is the current id plus one in levelsPrefabs.
-            if ((GameManager.Instance.GetCurrentLevel() != null) && (LevelsManager.Instance.levelsPrefabs[GameManager.Instance.GetCurrentLevel().GetID() + 1] != null))
+            if ((GameManager.Instance.GetCurrentLevel() != null) && !string.IsNullOrEmpty(LevelsManager.Instance.levelsPrefabs[GameManager.Instance.GetCurrentLevel().GetID() + 1]))
             {
                 GameManager.Instance.LoadLevel(GameManager.Instance.GetCurrentLevel().GetID() + 1);
             } else {

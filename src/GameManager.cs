@@ -407,8 +407,8 @@ public class GameManager : MonoBehaviour, INonSkippableVideoAdListener, IInterst
 
 			if (_adsCounter >= 4 && Appodeal.isLoaded(Appodeal.INTERSTITIAL) && Appodeal.canShow(Appodeal.INTERSTITIAL))
 			{
-				Appodeal.show(Appodeal.INTERSTITIAL);
-				_lockedByAds = true;
+				// Takes show's result, so a failed show does not hold the loading routine.
+				_lockedByAds = Appodeal.show(Appodeal.INTERSTITIAL);
 				_adsCounter = 0;
 			}
 		}
@@ -598,7 +598,7 @@ public class GameManager : MonoBehaviour, INonSkippableVideoAdListener, IInterst
 				nextLevelId = i;
 			}
 		}
-		if (LevelsManager.Instance.levelsPrefabs[nextLevelId] != null)
+		if (!string.IsNullOrEmpty(LevelsManager.Instance.levelsPrefabs[nextLevelId]))
 		{
 			LoadLevel(nextLevelId);
 		}
@@ -626,7 +626,7 @@ public class GameManager : MonoBehaviour, INonSkippableVideoAdListener, IInterst
 	{
 		AudioManager.Instance.PlayTapSound ();
 		// проверка существует ли следующий уровень
-		if (LevelsManager.Instance.levelsPrefabs.Length > (GetCurrentLevel().GetID() + 1) && LevelsManager.Instance.levelsPrefabs[GetCurrentLevel().GetID() + 1] != null)
+		if (LevelsManager.Instance.levelsPrefabs.Length > (GetCurrentLevel().GetID() + 1) && !string.IsNullOrEmpty(LevelsManager.Instance.levelsPrefabs[GetCurrentLevel().GetID() + 1]))
 		{
 			isLevelSkipped = true;
 			OpenLevel();

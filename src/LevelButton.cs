@@ -60,9 +60,9 @@ public class LevelButton : MonoBehaviour
 		if (!state.Equals(STATE_CLOSED))
 		{
             AudioManager.Instance.PlayTapSound();
-            // A null prefab at id - 1 stands for a level that is not available and opens the final
-            // dialog.
-            if (LevelsManager.Instance.levelsPrefabs[id - 1] != null)
+            // An empty prefab path at id - 1 stands for a level that is not available and opens the
+            // final dialog.
+            if (!string.IsNullOrEmpty(LevelsManager.Instance.levelsPrefabs[id - 1]))
             {
                 // levels
                 GameManager.Instance.LoadLevel(id - 1);
