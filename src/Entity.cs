@@ -7,7 +7,9 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class Entity : MonoBehaviour, IPointerClickHandler
 {
-    private float flyingSpeed;
+    // Set here, not in Start, as the positions below are: an item that was never active, such
+    // as a usage result, is pushed before its Start has run.
+    private float flyingSpeed = 10f;
     public Sprite drawableOnPickup;
     public Entity combineWith;
     public Entity combineResult;
@@ -15,9 +17,11 @@ public class Entity : MonoBehaviour, IPointerClickHandler
     private GameObject pushEffect;
     private GameManager gameManager;
 
-    private Vector3 inventoryPosition;
+    // Inside the slot the item sits at z -16; the z -100 position keeps it out of view while it
+    // flies.
+    private Vector3 inventoryPosition = new Vector3(0f, 0f, -16f);
     private Vector3 defaultObjectScale;
-    private Vector3 awayPosition;
+    private Vector3 awayPosition = new Vector3(0f, 0f, -100f);
 
     private Action onPushCompleteAction;
     private Action onPushAction;
@@ -35,16 +39,10 @@ public class Entity : MonoBehaviour, IPointerClickHandler
 
     private void Start()
     {
-        flyingSpeed = 10f;
         // Loads the pickup sound from Resources at Sounds/PickItem.
         onPickSound = (AudioClip) Resources.Load("Sounds/PickItem", typeof(AudioClip));
         audioManager = FindObjectOfType<AudioManager>();
         gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
-
-        // Inside the slot the item sits at z -16; the z -100 position keeps it out of view while
-        // it flies.
-        inventoryPosition = new Vector3(0f, 0f, -16f);
-        awayPosition = new Vector3(0f, 0f, -100f);
 
         onPushCompleteAction = OnPushComplete;
     }
@@ -151,7 +149,8 @@ public class Entity : MonoBehaviour, IPointerClickHandler
             float newScale = 1f;
             if (width > 100 || height > 109)
             {
-                if (width > height)
+                // The side that overflows its slot size the most sets the scale.
+                if (width / 100 > height / 109)
                 {
                     // Example: width 200 and height 150 give scale 1/(200/100) = 0.5.
                     newScale = 1 / (width / 100);
@@ -191,7 +190,7 @@ public class Entity : MonoBehaviour, IPointerClickHandler
 
             float distance = Vector2.Distance(pushEffect.transform.position, freeCell.transform.position);
             LeanTween.move(pushEffect, freeCell.transform.position, duration * (distance / flyingSpeed))
-                .setOnComplete(onPushCompleteAction);
+                .setOnComplete(OnPushComplete);
 
             if (onPushAction != null)
                 onPushAction();

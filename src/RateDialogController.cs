@@ -67,9 +67,8 @@ public class RateDialogController : MonoBehaviour
         string email = "support@games.example";
         string subject = "Bug Report: 100 Doors Challenge";
 
-        // Subject goes into the mailto URL without escaping, so its spaces and colon are passed as
-        // they are.
-        string url = string.Format("mailto:{0}?subject={1}", email, subject);
+        // The subject is escaped for the mailto URL, so its spaces and colon reach the mail client.
+        string url = string.Format("mailto:{0}?subject={1}", email, System.Uri.EscapeDataString(subject));
 
         Application.OpenURL(url);
 

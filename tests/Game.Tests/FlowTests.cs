@@ -113,6 +113,7 @@ public class FlowTests
             knife.combineWithEntities = new Entity[] { null, sponge };
             knife.combineResult = Play.Item<Entity>(root, "Slices", 0, 2);
             knife.usageResult = Play.Item<Entity>(root, "Handle", 0, 2.5f);
+            knife.usageResult.gameObject.SetActive(false); // shown only by the knife's use
             for (int i = 0; i < 6; i++) Play.Item<Entity>(root, "Coin" + i, -2, -1);
         });
         bool pushed = false;
@@ -131,7 +132,10 @@ public class FlowTests
         Assert.False(knife.GetComponent<Collider2D>().enabled);
         knife.Use();
         Play.Frames(1);
-        Assert.Equal("Handle", Play.Find("Cell3").GetComponent<Cell>().GetEntity().name);
+        var handle = Play.Find("Cell3").GetComponent<Cell>().GetEntity();
+        Assert.Equal("Handle", handle.name);
+        Assert.True(handle.gameObject.activeSelf);
+        Assert.Equal(-16f, handle.transform.localPosition.z);
         Play.Select(0);
         Play.Select(1);
         Assert.False(Play.Find("Cell0").GetComponent<Toggle>().isOn);

@@ -196,7 +196,7 @@ public class MenuTests
         rate.SendMessage("RateOnMarket");
         Assert.Equal(999, PlayerPrefs.GetInt("RateOnLevel"));
         rate.SendMessage("Email");
-        Assert.Contains("open url: mailto:support@games.example?subject=Bug Report: 100 Doors Challenge", Play.Said);
+        Assert.Contains("open url: mailto:support@games.example?subject=Bug%20Report%3A%20100%20Doors%20Challenge", Play.Said);
     }
 
     [Fact]
