@@ -9,6 +9,7 @@ public class Level019Controller : MonoBehaviour
     public Transform rollerRight;
     public Level019Lever leverLeft;
     public Level019Lever leverRight;
+    private bool opened;
 
     public void CheckCombination()
     {
@@ -28,10 +29,11 @@ public class Level019Controller : MonoBehaviour
 
     private void OpenRoom()
     {
-        // The room opens only after both levers are disabled, whichever roller's snap finishes
-        // last.
-        if (!leverLeft.enabled && !leverRight.enabled)
+        // The room opens once, after both levers are disabled, whichever roller's snap finishes
+        // first after that.
+        if (!opened && !leverLeft.enabled && !leverRight.enabled)
         {
+            opened = true;
             gameObject.GetComponent<LevelController>().OpenRoom();
         }
     }

@@ -236,13 +236,15 @@ public class Level013to023Tests
             (controller.leverLeft, controller.rollerLeft, controller.holderLeft) = Side("Left", -1);
             (controller.leverRight, controller.rollerRight, controller.holderRight) = Side("Right", 1);
         });
+        // The right lever goes off while the left roller still snaps: the room opens once.
+        foreach (var side in new[] { "Left", "Right" }) Play.Tap(Play.In("Lever" + side));
+        Play.Frames(0.15f);
         foreach (var side in new[] { "Left", "Right" })
         {
             Play.Tap(Play.In("Lever" + side));
-            Play.Frames(0.15f);
-            Play.Tap(Play.In("Lever" + side));
-            Play.Frames(0.5f);
+            Play.Frames(0.1f);
         }
+        Play.Frames(0.5f);
         Done(18);
         Assert.Single(Play.Said, "analytics: level_end level=18 success=1");
     }
