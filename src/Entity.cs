@@ -7,8 +7,8 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class Entity : MonoBehaviour, IPointerClickHandler
 {
-    // Set here, not in Start, as the positions below are: an item that was never active, such
-    // as a usage result, is pushed before its Start has run.
+    // Set where declared, like the positions below, not in Start: an item that was never
+    // active, such as a usage result, is pushed before its Start has run.
     private float flyingSpeed = 10f;
     public Sprite drawableOnPickup;
     public Entity combineWith;
