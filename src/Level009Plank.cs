@@ -29,7 +29,7 @@ public class Level009Plank : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 		targetPosition = new Vector3();
 		defaultPosition = transform.position;
 		// The delegate is built once, so every drop tween reuses the same callback.
-		onDropComplete = new Action(OnDropComplete);
+		onDropComplete = OnDropComplete;
 	}
 
 	void OnDropComplete()

@@ -29,7 +29,7 @@ public class Level012Jugful : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 		audioManager = GameObject.Find("GameManager").GetComponent<AudioManager>();
 		targetPosition = new Vector3();
 		defaultPosition = transform.position;
-		onDropComplete = new Action(OnDropComplete);
+		onDropComplete = OnDropComplete;
 	}
 
 	// Update is called once per frame

@@ -23,10 +23,9 @@ public class Level019Lever : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        bool required = true;
         audioManager.PlaySound(leverSound);
         // XOR with true flips the state on every click.
-        on ^= required;
+        on ^= true;
         if (on)
         {
             gameObject.GetComponent<SpriteRenderer>().sprite = onDrawable;

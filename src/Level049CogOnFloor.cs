@@ -11,7 +11,7 @@ public class Level049CogOnFloor : MonoBehaviour, IPointerClickHandler {
 
     private void Start() {
 
-        onCogsInserted = new System.Action(OnCogsInserted);
+        onCogsInserted = OnCogsInserted;
 
     }
 

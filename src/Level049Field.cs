@@ -10,7 +10,7 @@ public class Level049Field : MonoBehaviour {
 
     private void Start() {
 
-        onPuzzleHidden = new System.Action(OnPuzzleHidden);
+        onPuzzleHidden = OnPuzzleHidden;
 
     }
 

@@ -142,16 +142,16 @@ public class Level057Controller : MonoBehaviour
 
         // After an X move with free squares left, the computer answers; an O move never triggers
         // another turn, so AITurn and CheckCombination alternate once each.
-        int c = 0;
+        int freeCellCount = 0;
         for (int i = 0; i < cells.Length; i++)
         {
             if (cells[i].type == CellType.NONE)
             {
-                c++;
+                freeCellCount++;
             }
         }
 
-        if (c > 0)
+        if (freeCellCount > 0)
         {
             if (cell.type == CellType.X)
             {
@@ -175,39 +175,39 @@ public class Level057Controller : MonoBehaviour
         int ri = index / 5;
         int ci = index - ri * 5;
 
-        int rii = 0;
-        int cii = 0;
+        int rowXCount = 0;
+        int columnXCount = 0;
 
-        int clickedRow = 0;
-        int clickedCol = 0;
+        int filledInRow = 0;
+        int filledInColumn = 0;
 
         for (int i = 0; i < 5; i++)
         {
             if (cells[ri * 5 + i].type == CellType.X)
             {
-                rii++;
+                rowXCount++;
             }
             if (cells[i * 5 + ci].type == CellType.X)
             {
-                cii++;
+                columnXCount++;
             }
 
             if (cells[ri * 5 + i].type != CellType.NONE)
             {
-                clickedRow++;
+                filledInRow++;
             }
 
             if (cells[i * 5 + ci].type != CellType.NONE)
             {
-                clickedCol++;
+                filledInColumn++;
             }
         }
 
         // A tie in X counts falls through to the column branch.
-        if (rii > cii)
+        if (rowXCount > columnXCount)
         {
             // If both row and column are full in this branch the computer does not move at all.
-            if (clickedRow < 5)
+            if (filledInRow < 5)
             {
                 for (int i = 0; i < 3; i++)
                 {
@@ -223,7 +223,7 @@ public class Level057Controller : MonoBehaviour
                     }
                 }
             }
-            else if (clickedCol < 5)
+            else if (filledInColumn < 5)
             {
                 for (int i = 0; i < 3; i++)
                 {
@@ -242,7 +242,7 @@ public class Level057Controller : MonoBehaviour
         }
         else
         {
-            if (clickedCol < 5)
+            if (filledInColumn < 5)
             {
                 for (int i = 0; i < 3; i++)
                 {

@@ -60,18 +60,18 @@ public class Level084Chain : MonoBehaviour, IBeginDragHandler, IDragHandler, IPo
             // the target y is 2.
             targetPosition.Set(initialPosition.x, initialPosition.y + (Camera.main.ScreenToWorldPoint(eventData.position).y - touchPosition.y), initialPosition.z);
 
-            float req;
+            float lowerLimit;
             // The lower limit depends on x. Past -1.1 or 0.7 it is 2.6, and between those it is 0.
             if (transform.position.x <= -1.1f || transform.position.x >= 0.7f) {
-                req = 2.6f;
+                lowerLimit = 2.6f;
             }
             else {
-                req = 0;
+                lowerLimit = 0;
             }
             // Reaching the limit ends the puzzle. This component turns off, the holder slides to
             // local x 0.03, and the chain then rises to local y 1.8.
-            if (targetPosition.y <= req) {
-                targetPosition.y = req;
+            if (targetPosition.y <= lowerLimit) {
+                targetPosition.y = lowerLimit;
                 GetComponent<Level084Chain>().enabled = false;
                 chainHolder.GetComponent<BoxCollider2D>().enabled = false;
                 chainHolder.DOLocalMoveX(0.03f, 1).OnComplete(()=> {

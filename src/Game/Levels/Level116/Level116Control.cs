@@ -27,21 +27,21 @@ namespace Game.Levels.Level116
                 _transform.DOScale(toggleScale, 0.2f);
                 int freeSpace = bottleDst.GetFreeSpace();
                 int power = bottleSrc.GetPower();
-                int value = 0;
+                int amount = 0;
                 // The amount poured is min(free space, source power). For example, with source 5
                 // and destination 6 of 8, the pour is 2, leaving 3 and 8.
                 if (freeSpace < power)
                 {
-                    value = freeSpace;
+                    amount = freeSpace;
                 }
                 else
                 {
-                    value = power;
+                    amount = power;
                 }
-                bottleSrc.SetPower(bottleSrc.GetPower() - value, null);
+                bottleSrc.SetPower(bottleSrc.GetPower() - amount, null);
                 // Only the destination's finish triggers the check; the source animation runs in
                 // parallel with it.
-                bottleDst.SetPower(bottleDst.GetPower() + value, () => controller.Check());
+                bottleDst.SetPower(bottleDst.GetPower() + amount, () => controller.Check());
                 _transform.DOScale(Vector3.one, 0.5f).SetDelay(0.3f);
             }
         }
