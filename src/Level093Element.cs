@@ -45,7 +45,7 @@ public class Level093Element : MonoBehaviour, IPointerDownHandler, IDragHandler 
             // The value is the angle of the drag in degrees from 0 to 360, where 90 is up.
             // Example: dragging straight right gives 0, and 0 falls in the last branch, so the
             // element moves x+1.
-            angle = Mathf.Atan2(tapPosition.y, tapPosition.x) * 57.29578f + 180;
+            angle = Mathf.Atan2(tapPosition.y, tapPosition.x) * Mathf.Rad2Deg + 180;
             if (angle >= 45 && angle <= 135) {
                 MoveToCell(cell.x, cell.y + 1);
             } else if (angle > 135 && angle <= 225) {
@@ -62,17 +62,17 @@ public class Level093Element : MonoBehaviour, IPointerDownHandler, IDragHandler 
     void MoveToCell(int x, int y) {
         Level093Cell targetCell = controller.GetCellByPosition(x, y);
         if (targetCell != null && targetCell.element == null && !targetCell.locked) {
-            Level093Cell aux1 = null;
-            Level093Cell aux2 = cell;
+            Level093Cell oldCell = null;
+            Level093Cell freedCell = cell;
             // The old cell is freed before the chain steps in, so it is left empty when no element
             // follows.
             cell.element = null;
             // Chain move. Each connected element steps into the cell the one before it left, so
             // the array order has to run from the head to the tail.
             for (int i = 0 ; i < connectedElements.Length ; i++) {
-                aux1 = connectedElements[i].cell;
-                connectedElements[i].SetCell(aux2);
-                aux2 = aux1;
+                oldCell = connectedElements[i].cell;
+                connectedElements[i].SetCell(freedCell);
+                freedCell = oldCell;
             }
             // Cell is cleared before SetCell so the old cell, which the first connected element may
             // now hold, is not wiped to null.

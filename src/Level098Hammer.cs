@@ -21,10 +21,10 @@ public class Level098Hammer : MonoBehaviour
     private void Start()
     {
         // Once the hammer is pushed through its Entity, tilting stops moving it.
-        GetComponent<Entity>().SetOnPushAction(new System.Action(() =>
+        GetComponent<Entity>().SetOnPushAction(() =>
         {
             this.enabled = false;
-        }));
+        });
     }
 
     private void Update()

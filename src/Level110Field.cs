@@ -346,9 +346,9 @@ public class Level110Field : MonoBehaviour, IPointerClickHandler, IPointerDownHa
     /// </summary>
     void CheckPuzzle()
     {
-        for (int i = 0; i < _groups[1].items.Length; i++)
+        for (int i = 0; i < _groups[_GROUP_BETA].items.Length; i++)
         {
-            if (_groups[1].items[i] == null || !(_groups[1].items[i].Equals(requiredItemsSequence[i]) || _groups[1].items[i].Equals(requiredItemsSequenceAlternate[i])))
+            if (_groups[_GROUP_BETA].items[i] == null || !(_groups[_GROUP_BETA].items[i].Equals(requiredItemsSequence[i]) || _groups[_GROUP_BETA].items[i].Equals(requiredItemsSequenceAlternate[i])))
             {
                 return;
             }
@@ -403,11 +403,11 @@ public class Level110Field : MonoBehaviour, IPointerClickHandler, IPointerDownHa
         {
             _swipeIsInvoked = true;
 
-            var prevPos = (Vector2)eventData.pointerCurrentRaycast.worldPosition - _swipeInitialPosition;
+            var swipeVector = (Vector2)eventData.pointerCurrentRaycast.worldPosition - _swipeInitialPosition;
             // Adding 180 maps the angle into 0 to 360, so 0 is left, 90 down, 180 right, 270 up,
             // matching the enum order. Example: a drag straight right gives 0 + 180 = 180, 180 /
             // 90 = 2, Right.
-            var angle = Mathf.Atan2(prevPos.y, prevPos.x) * Mathf.Rad2Deg + 180;
+            var angle = Mathf.Atan2(swipeVector.y, swipeVector.x) * Mathf.Rad2Deg + 180;
             var swipeId = Mathf.RoundToInt(angle / 90);
             // Angles near 360 round to 4, which is left again.
             if (swipeId >= 4)

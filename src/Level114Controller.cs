@@ -77,11 +77,11 @@ public class Level114Controller : MonoBehaviour, IPointerDownHandler, IDragHandl
         AudioManager.Instance.PlaySound(_successSound);
         transform
             .DOLocalMoveX(10f, 1f)
-            .OnComplete(new TweenCallback(() =>
+            .OnComplete(() =>
             {
                 gameObject.SetActive(false);
                 controller.OpenRoom();
-            }))
+            })
             .SetEase(Ease.InBack)
             .SetDelay(1f)
             .OnStart(() => AudioManager.Instance.PlaySound(_toggleSound));

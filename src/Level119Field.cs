@@ -35,10 +35,10 @@ public class Level119Field : CacheBehaviour
         // point found is the ray source.
         for (int i = 0; i < _transform.childCount; i++)
         {
-            var component = _transform.GetChild(i).GetComponent<Level119Cell>();
-            if (component != null)
+            var cell = _transform.GetChild(i).GetComponent<Level119Cell>();
+            if (cell != null)
             {
-                _cells.Add(component);
+                _cells.Add(cell);
             }
 
             var point = _transform.GetChild(i).GetComponent<Level119Point>();
@@ -89,16 +89,16 @@ public class Level119Field : CacheBehaviour
         var rayPosition = new Vector2();
 
         _points[_pointIndex].gameObject.SetActive(true);
-        var flag = _points[_pointIndex].Fire(ref rayPosition, ref direction);
+        var reflected = _points[_pointIndex].Fire(ref rayPosition, ref direction);
 
         // Each mirror hit moves the next point to the reflection spot and fires again. There must
         // be at least as many points as the longest chain of reflections.
-        while (flag)
+        while (reflected)
         {
             _pointIndex++;
             _points[_pointIndex].gameObject.SetActive(true);
             _points[_pointIndex].SetPosition(rayPosition);
-            flag = _points[_pointIndex].Fire(ref rayPosition, ref direction);
+            reflected = _points[_pointIndex].Fire(ref rayPosition, ref direction);
         }
 
         Check();

@@ -22,16 +22,15 @@ public class Level119Point : CacheBehaviour
             target.Activate();
         }
 
-        float direction2Angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
-        hit = mirrorHit;
-        _rayRenderer.transform.localEulerAngles = new Vector3(0f, 0f, direction2Angle);
-        if (hit.collider != null)
+        float directionAngle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+        _rayRenderer.transform.localEulerAngles = new Vector3(0f, 0f, directionAngle);
+        if (mirrorHit.collider != null)
         {
-            _rayRenderer.size = new Vector2(Vector2.Distance(_transform.position, hit.point), 0.07f);
-            direction = Vector2.Reflect(direction, hit.normal);
+            _rayRenderer.size = new Vector2(Vector2.Distance(_transform.position, mirrorHit.point), 0.07f);
+            direction = Vector2.Reflect(direction, mirrorHit.normal);
             // Starting the next segment 0.02 units out along the normal keeps its raycast from
             // hitting the same mirror again.
-            point = hit.point + hit.normal * 0.02f;
+            point = mirrorHit.point + mirrorHit.normal * 0.02f;
             return true;
         }
         // With no mirror hit, the segment is drawn at the full 10-unit cast length.

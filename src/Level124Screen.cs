@@ -216,7 +216,7 @@ public class Level124Screen : MonoBehaviour, IPointerDownHandler, IDragHandler, 
       else
       {
         AudioManager.Instance.PlaySound(_errorClip);
-        _topPartTransform.transform.DOPunchPosition(new Vector3(0.5f, 0, 0), 1f);
+        _topPartTransform.DOPunchPosition(new Vector3(0.5f, 0, 0), 1f);
       }
 
       _checkButtonRenderer.DOFade(0, 0.2f).OnComplete(() => 
