@@ -22,8 +22,7 @@ public class Level016OvenDoor : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // Disabling the component does not stop pointer events in Unity, so this line alone does
-        // not block a second click.
+        // Unity sends no pointer events to a disabled component, so the oven opens once.
         enabled = false;
         // The fade-out and fade-in both run for 1 second, so the closed and opened door
         // cross-fade; the closed door deactivates itself once its fade completes.

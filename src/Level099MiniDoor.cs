@@ -33,8 +33,7 @@ public class Level099MiniDoor : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // Disabling the component does not stop pointer events, so a second tap still replays the
-        // sound and the tweens.
+        // Unity sends no pointer events to a disabled component, so the door opens once.
         this.enabled = false;
         AudioManager.Instance.PlaySound(_creakClip);
         // The door narrows to 60% width with an overshoot, and only then fades for one second.

@@ -52,8 +52,7 @@ public class Level121WheelController : MonoBehaviour, IPointerClickHandler
         } 
         else if (_rotaionReady)
         {
-            // Disabling the component does not stop pointer events; a second turn is blocked only
-            // by the chain state and by this code path.
+            // Unity sends no pointer events to a disabled component, so the wheel turns once.
             enabled = false;
             _wheelTransform.DOPunchRotation(new Vector3(0, 0, 30), 1, 2, 1);
             _chainController.RaiseChain();
