@@ -263,7 +263,7 @@ public class GameManager : MonoBehaviour, INonSkippableVideoAdListener, IInterst
 	    }
 
         // Any language other than "en-US" shows the RU icon.
-        if (SmartLocalization.LanguageManager.Instance.LoadedLanguage == "en-US")
+        if (LanguageManager.Instance.LoadedLanguage == "en-US")
         {
             langIconImage.sprite = langIconEN;
         } else
@@ -331,7 +331,7 @@ public class GameManager : MonoBehaviour, INonSkippableVideoAdListener, IInterst
 		}
 		else
 		{
-			spawnedLevelPrefab = (GameObject)GameObject.Instantiate(currentLevelPrefab, Vector3.up, Quaternion.Euler(0, 0, 0));
+			spawnedLevelPrefab = GameObject.Instantiate(currentLevelPrefab, Vector3.up, Quaternion.Euler(0, 0, 0));
 		}
 
 		currentLevel = spawnedLevelPrefab.GetComponent<LevelController>();
@@ -593,7 +593,7 @@ public class GameManager : MonoBehaviour, INonSkippableVideoAdListener, IInterst
 		int nextLevelId = 0;
 		for (int i = 0; i < LevelsManager.Instance.levelsPrefabs.Length; i++)
 		{
-			if (PlayerPrefs.GetInt("LEVEL" + string.Format("{0:D3}", i) + "_STATE") > 0)
+			if (PlayerPrefs.GetInt("LEVEL" + string.Format("{0:D3}", i) + "_STATE") > LevelButton.STATE_CLOSED)
 			{
 				nextLevelId = i;
 			}

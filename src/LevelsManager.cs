@@ -26,14 +26,12 @@ public class LevelsManager : MonoBehaviour
   /// </summary>
   public GameObject GetLevelById(int id)
   {
-    GameObject level = Resources.Load(levelsPrefabs[id]) as GameObject;
-    return level;
+    return Resources.Load(levelsPrefabs[id]) as GameObject;
   }
 
   public GameObject LoadNextLevelSync(int id)
   {
-    GameObject level = Resources.Load(levelsPrefabs[id]) as GameObject;
-    return level;
+    return Resources.Load(levelsPrefabs[id]) as GameObject;
   }
 
   /// <summary>

@@ -31,8 +31,8 @@ public class StretchCamera : MonoBehaviour
 
 		Camera camera = Camera.main;
 		// m11 of an orthographic projection is 1/size; projX keeps the 480x800 ratio for m00.
-		float orthoSize = 1f / camera.orthographicSize;
-		float projX = standardAspect * orthoSize;
+		float projY = 1f / camera.orthographicSize;
+		float projX = standardAspect * projY;
 		if (difference < 0) 
 		{
 			_hoverLeft.SetActive(false);
@@ -44,7 +44,7 @@ public class StretchCamera : MonoBehaviour
 				// Beyond the allowed 0.12 the vertical scale is reduced; for a difference of
 				// 0.333, coeff = 1 - (0.1667 - 0.12) = 0.953.
 				var coeff = 1 - ((difference / 2f) - _maxVerticalDelta);
-				orthoSize *= Mathf.Abs(coeff);
+				projY *= Mathf.Abs(coeff);
 			}
 		}
 		else
@@ -56,11 +56,11 @@ public class StretchCamera : MonoBehaviour
 			if(difference > _maxHorizontalDelta)
 			{
 				var coeff = 1 - ((difference / 2f) - _maxHorizontalDelta);
-				projX = standardAspect * orthoSize * coeff;
+				projX = standardAspect * projY * coeff;
 			}
 			else
 			{
-				projX = standardAspect * orthoSize;
+				projX = standardAspect * projY;
 			}
 		}
 
@@ -68,7 +68,7 @@ public class StretchCamera : MonoBehaviour
 		// reset this.
 		var projectionMatrix = camera.projectionMatrix;
 		projectionMatrix.m00 = projX;
-		projectionMatrix.m11 = orthoSize;
+		projectionMatrix.m11 = projY;
 		camera.projectionMatrix = projectionMatrix;
 	}
 }
