@@ -68,6 +68,5 @@ namespace UnityEngine.UI
     {
         public float alpha = 1f;
         public bool blocksRaycasts = true;
-        public bool interactable = true;
     }
 }

@@ -147,7 +147,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool enterScene)
@@ -208,21 +207,12 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.SelfAndDescendants().Where(t => includeInactive || t.gameObject.activeInTree)
                 .SelectMany(t => t.gameObject.components).OfType<T>().ToArray();
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponent<T>() is T c && c != null) return c;
-            return default;
-        }
 
         public void SendMessage(string methodName, object value = null)
         {
@@ -256,11 +246,7 @@ namespace UnityEngine
         public override string name { get => owner.name; set => owner.name = value; }
         public string tag { get => owner.tag; set => owner.tag = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null) => owner.SendMessage(methodName, value);
     }
 
@@ -290,10 +276,9 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, started, enableCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
-        public void Invoke(string methodName, float time) => EngineHost.Schedule(Time.time + time, () => { if (this != null) EngineHost.Call(this, methodName, null); });
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentValue;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -349,7 +334,6 @@ namespace UnityEngine
         }
         public Vector3 lossyScale => parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale);
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -375,7 +359,6 @@ namespace UnityEngine
             return t;
         }
 
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         internal IEnumerable<Transform> SelfAndDescendants()
         {

@@ -76,7 +76,7 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
     }
 
-    public enum SystemLanguage { English, Russian, Ukrainian, Belarusian, Other }
+    public enum SystemLanguage { English, Russian, Ukrainian, Belarusian, Unknown }
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application
@@ -95,7 +95,7 @@ namespace UnityEngine
                     case "uk": return SystemLanguage.Ukrainian;
                     case "be": return SystemLanguage.Belarusian;
                     case "en": return SystemLanguage.English;
-                    default: return SystemLanguage.Other;
+                    default: return SystemLanguage.Unknown;
                 }
             }
         }
@@ -180,14 +180,12 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color = Color.white;
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public int sortingOrder;
-        public Material material = new Material();
     }
 
     public class SpriteRenderer : Renderer
@@ -210,7 +208,6 @@ namespace UnityEngine
     public class TextMesh : Component
     {
         public string text;
-        public Color color = Color.white;
     }
 
     public class ParticleSystem : Component
@@ -241,7 +238,6 @@ namespace UnityEngine
             if (!mute && clip != null) EngineHost.Print("sound: " + clip.name);
         }
 
-        public void Stop() => playing = -1f;
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
@@ -259,11 +255,10 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
-        // The state the animator shows; the scene's controller is not rebuilt, so Play, the host and
-        // the tests set it.
+        // The state the animator shows; the scene's controller is not rebuilt, so the host and the
+        // tests set it.
         public string state = "";
 
-        public void Play(string stateName) => state = stateName;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state };
 
         public void SetTrigger(string name)
