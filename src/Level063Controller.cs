@@ -17,7 +17,7 @@ public class Level063Controller : MonoBehaviour
     /// Handle heights for display modes 0 to 3, indexed by displayMode.
     /// </summary>
     private float[] handlerPositions = { 0.061f, -0.11f, -0.3f, -0.48f };
-    private float switchSpeed = 0.5f;
+    private float switchDuration = 0.5f;
 
     void Start()
     {
@@ -48,24 +48,24 @@ public class Level063Controller : MonoBehaviour
         switch (displayMode)
         {
             case 0: // 1
-                display03.DOFade(0f, switchSpeed);
-                display00.DOFade(1f, switchSpeed);
+                display03.DOFade(0f, switchDuration);
+                display00.DOFade(1f, switchDuration);
                 break;
             case 1: // 2
-                display00.DOFade(0f, switchSpeed);
-                display01.DOFade(1f, switchSpeed);
+                display00.DOFade(0f, switchDuration);
+                display01.DOFade(1f, switchDuration);
                 break;
             case 2: // 3
-                display01.DOFade(0f, switchSpeed);
-                display02.DOFade(1f, switchSpeed);
+                display01.DOFade(0f, switchDuration);
+                display02.DOFade(1f, switchDuration);
                 break;
             case 3: // 4
-                display02.DOFade(0f, switchSpeed);
-                display03.DOFade(1f, switchSpeed);
+                display02.DOFade(0f, switchDuration);
+                display03.DOFade(1f, switchDuration);
                 break;
         }
 
-        handler.DOLocalMoveY(handlerPositions[displayMode], switchSpeed)
+        handler.DOLocalMoveY(handlerPositions[displayMode], switchDuration)
                .OnComplete(SwitchDisplayModeCallback);
     }
 

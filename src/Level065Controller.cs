@@ -127,7 +127,7 @@ public class Level065Controller : MonoBehaviour
 		Vector3 position = new Vector3
 			(
 				coordinates.x * 0.81f - 1.215f,
-				(MATRIX_WIDTH - coordinates.y) * 0.81f - 2.025f,
+				(MATRIX_HEIGHT - coordinates.y) * 0.81f - 2.025f,
 				-0.1f
 			);
 		if (instant)
