@@ -77,7 +77,7 @@ namespace UnityEngine
     }
 
     public enum SystemLanguage { English, Russian, Ukrainian, Belarusian, Unknown }
-    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer }
 
     public static class Application
     {

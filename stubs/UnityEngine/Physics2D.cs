@@ -100,7 +100,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Kinematic }
     public enum ForceMode2D { Force, Impulse }
 
     public class Rigidbody2D : Component
@@ -117,13 +117,9 @@ namespace UnityEngine
         public Vector2 connectedAnchor;
     }
 
+    // Contacts are not simulated: only the engine would fill in what a body touched.
     public class Collision2D
     {
-        public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-
-        // The host and the tests report two bodies meeting, as the physics engine would.
-        public Collision2D(Collider2D collider) { this.collider = collider; }
+        public GameObject gameObject { get; internal set; }
     }
 }
